@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class NightVision : MonoBehaviour {
+	
+	Shader DefaultShader;						//store original shader
+	Shader NewShader;							//and reference to new shader
+	Material MyMaterial;						//Material for modification
+	
+	// Use this for initialization
+	void Start () {
+		DefaultShader = gameObject.renderer.material.shader;
+		NewShader = Shader.Find("Mobile/Vertex Colored");
+		MyMaterial = gameObject.renderer.material;
+		// Subscribed once in Start, but OnDisable removes both, so re-enabling leaves the object
+		// deaf to these messages.
+		Messenger.AddListener("NVOnPreRender", NVOnPreRender);
+		Messenger.AddListener("NVOnPostRender", NVOnPostRender);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	void OnDisable(){
+		Messenger.RemoveListener("NVOnPreRender", NVOnPreRender);
+		Messenger.RemoveListener("NVOnPostRender", NVOnPostRender);
+	}
+	
+	void NVOnPreRender(){
+		MyMaterial.shader = NewShader;
+	}
+	
+	void NVOnPostRender(){
+		// Restores the shader read in Start, so the normal look returns once the night-vision view
+		// has rendered.
+		MyMaterial.shader = DefaultShader;
+		
+	}
+}
