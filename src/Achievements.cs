@@ -194,9 +194,33 @@ public class Achievements : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// One display per achievement GameCenterInterface knows, in a column under ParentObject: the
+	/// title with its progress in percent, then the description. ParentObject is a child of this
+	/// screen, so it goes when the screen does; a second call rebuilds the list.
+	/// </summary>
 	private void InitAchievements()
 	{
+		if (ParentObject)
+		{
+			Destroy(ParentObject);
+		}
+		ParentObject = new GameObject("AchievementsList");
+		ParentObject.transform.parent = transform;
+		ParentObject.transform.position = Vector3.zero;
 		
+		GameCenterInterface.Achievement[] known = GameCenterInterface.instance.Known;
+		AList = new AchievementsDisplay[known.Length];
+		float y = 0.8f;
+		for (int i = 0; i < known.Length; i++)
+		{
+			AList[i] = (AchievementsDisplay)Instantiate(AchievementsDisplayPrefab);
+			AList[i].transform.parent = ParentObject.transform;
+			AList[i].transform.localPosition = new Vector3(0.5f, y, 0);
+			AList[i].SetInfo(string.Format("{0} {1:0}%", known[i].Title, known[i].Progress * 100f), known[i].Description);
+			y -= 0.13f;
+		}
+		IconsActive = true;
 	}
 	
 	void achievementsLoaded( List<GameCenterAchievement> achievements )

@@ -94,8 +94,10 @@ public class Debriefing : MonoBehaviour {
 		if (Interface.instance.Levels.MissionData[Interface.MissionNumber].BestScore < (int)CurrentLevelScore){
 		Interface.instance.Levels.MissionData[Interface.MissionNumber].BestScore = (int)CurrentLevelScore;
 		}
-		// BestStars is overwritten unconditionally, unlike BestScore which only rises.
+		// BestStars only rises, like BestScore.
+		if (Interface.instance.Levels.MissionData[Interface.MissionNumber].BestStars < CurrentLevelStars){
 		Interface.instance.Levels.MissionData[Interface.MissionNumber].BestStars = CurrentLevelStars;
+		}
 		
 	}
 	

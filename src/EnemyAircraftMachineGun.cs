@@ -130,7 +130,7 @@ public class EnemyAircraftMachineGun : MonoBehaviour {
 	IEnumerator AttackCheck(float waitTime){		
 		yield return new WaitForSeconds(waitTime);
 		while(true){
-			if (Aircraft.State == states.Attack)   {
+			if (Aircraft.State == AircraftAiPilot.states.Attack)   {
 				
 			    Debug.DrawRay(StartPosition.position,StartPosition.forward*15);
 	

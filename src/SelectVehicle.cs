@@ -311,9 +311,9 @@ public class SelectVehicle : MonoBehaviour {
 		}
 		
 
-		// Diff has the opposite sign to CurrentX here, so abs is about 2*CurrentX and the < 2
-		// check passes only near the start of the strip.
-		float Diff = -(SelectedVehicle * ModuloX);
+		// The strip runs to positive X, so the snapped position is SelectedVehicle*ModuloX and
+		// abs is the distance from it; the beep sounds once the strip is within 2 of a new model.
+		float Diff = SelectedVehicle * ModuloX;
 		
 		float abs = Mathf.Abs(Diff - CurrentX);
 		
