@@ -26,15 +26,15 @@ public static class FrontEnd
 	{
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
-		Levels.Add<Camera>(cam);
+		Prefabs.Add<Camera>(cam);
 
 		GameObject gc = new GameObject("GuiController");
 		gc.tag = "GuiController";
-		Levels.Add<GuiController>(gc);
+		Prefabs.Add<GuiController>(gc);
 
 		GameObject fe = new GameObject("FEControl");
 		fe.tag = "FEControl";
-		FEControl control = Levels.Add<FEControl>(fe);
+		FEControl control = Prefabs.Add<FEControl>(fe);
 		control.Background_mainmenu = Background("Background_mainmenu");
 		control.Background = Background("Background");
 		control.MenuFont = Prefabs.MenuFont;
@@ -45,8 +45,10 @@ public static class FrontEnd
 	static GameObject Background(string name)
 	{
 		GameObject go = new GameObject(name);
-		GUITexture t = Levels.Add<GUITexture>(go);
+		GUITexture t = Prefabs.Add<GUITexture>(go);
 		t.texture = (Texture)Resources.Load("white");
+		// Unseen until FEControl fades it in.
+		t.color = new Color(0f, 0f, 0f, 0f);
 		return go;
 	}
 
@@ -54,7 +56,7 @@ public static class FrontEnd
 	static T MakeScreen<T>(GameObject[] all, FEControl.Screens which) where T : MonoBehaviour
 	{
 		GameObject go = EngineHost.CreatePrefab(which.ToString());
-		T s = Levels.Add<T>(go);
+		T s = Prefabs.Add<T>(go);
 		foreach (var f in typeof(T).GetFields())
 		{
 			if (f.FieldType != typeof(Font))
@@ -95,26 +97,26 @@ public static class FrontEnd
 		SelectMission sm = MakeScreen<SelectMission>(all, FEControl.Screens.SelectMission);
 		sm.MenuSlider = Prefabs.Child("MenuSlider", sm.gameObject).transform;
 		GameObject card = EngineHost.CreatePrefab("SelectMissionIcon");
-		SelectMissionIcon icon = sm.MissionIconPrefab = Levels.Add<SelectMissionIcon>(card);
-		ResolutionAdjust ra = Levels.Add<ResolutionAdjust>(card);
+		SelectMissionIcon icon = sm.MissionIconPrefab = Prefabs.Add<SelectMissionIcon>(card);
+		ResolutionAdjust ra = Prefabs.Add<ResolutionAdjust>(card);
 		ra.StartOff = true;
 		ra.AdjustScale = true;
 		GameObject pic = Prefabs.Child("Picture", card);
-		icon.Ren = Levels.Add<MeshRenderer>(pic);
-		icon.icon = icon.sprite = Levels.Add<Sprite>(pic);
+		icon.Ren = Prefabs.Add<MeshRenderer>(pic);
+		icon.icon = icon.sprite = Prefabs.Add<Sprite>(pic);
 		icon.Desc = Prefabs.Mesh("Desc", card, new Vector3(0f, 70f, 0f));
 		icon.Num = Prefabs.Mesh("Num", card, new Vector3(-60f, 70f, 0f));
 		icon.Score = Prefabs.Mesh("Score", card, new Vector3(0f, -70f, 0f));
 		// The padlock: a sprite (Hide turns its renderer off) with a label the screen listing shows.
 		TextMesh lockLabel = Prefabs.Mesh("Lock", card, new Vector3(0f, 0f, -1f), "Locked");
-		icon.Lock = Levels.Add<PackedSprite>(lockLabel.gameObject);
+		icon.Lock = Prefabs.Add<PackedSprite>(lockLabel.gameObject);
 		icon.Stars = new PackedSprite[3];
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject star = Prefabs.Child("Star" + i, card);
 			star.transform.localPosition = new Vector3(-40f + 40f * i, -50f, 0f);
-			Levels.Add<MeshRenderer>(star);
-			icon.Stars[i] = Levels.Add<PackedSprite>(star);
+			Prefabs.Add<MeshRenderer>(star);
+			icon.Stars[i] = Prefabs.Add<PackedSprite>(star);
 		}
 
 		// Vehicle select: the box with its camera and name label, the handle the models hang on,
@@ -124,20 +126,20 @@ public static class FrontEnd
 		sv.Box = box.transform;
 		sv.Handle = Prefabs.Child("Handle", sv.gameObject).transform;
 		sv.BoxText = new TextMesh[] { Prefabs.Mesh("BoxText", box, new Vector3(0f, -0.4f, 0.5f)) };
-		sv.BoxCamera = Levels.Add<Camera>(Prefabs.Child("BoxCamera", box));
+		sv.BoxCamera = Prefabs.Add<Camera>(Prefabs.Child("BoxCamera", box));
 		GameObject padlock = EngineHost.CreatePrefab("SelectVehicleLock");
-		Levels.Add<MeshRenderer>(padlock);
-		Levels.Add<TextMesh>(padlock).text = "Locked";
+		Prefabs.Add<MeshRenderer>(padlock);
+		Prefabs.Add<TextMesh>(padlock).text = "Locked";
 		sv.SelectVehicleLock = padlock;
 
 		// Achievements: one display per achievement, a title line and a description line.
 		Achievements ach = MakeScreen<Achievements>(all, FEControl.Screens.Achievements);
 		GameObject disp = EngineHost.CreatePrefab("AchievementsDisplay");
-		AchievementsDisplay ad = ach.AchievementsDisplayPrefab = Levels.Add<AchievementsDisplay>(disp);
-		ad.MainText = Levels.Add<GUIText>(Prefabs.Child("MainText", disp));
+		AchievementsDisplay ad = ach.AchievementsDisplayPrefab = Prefabs.Add<AchievementsDisplay>(disp);
+		ad.MainText = Prefabs.Add<GUIText>(Prefabs.Child("MainText", disp));
 		GameObject sub = Prefabs.Child("SubText", disp);
 		sub.transform.localPosition = new Vector3(0f, -0.05f, 0f);
-		ad.SubText = Levels.Add<GUIText>(sub);
+		ad.SubText = Prefabs.Add<GUIText>(sub);
 		ad.MainText.font = Prefabs.MenuFont;
 		ad.SubText.font = Prefabs.SmallFont;
 		return all;

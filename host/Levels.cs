@@ -21,7 +21,7 @@ public static class Levels
 		MissilePrefab = MakeMissile("Missile", 70f, 3f);
 		SuperMissilePrefab = MakeMissile("SuperMissile", 100f, 4f);
 		MarkerPrefab = Add<Target>(EngineHost.CreatePrefab("TargetMarker"));
-		Add<PackedSprite>(MarkerPrefab.gameObject);
+		Sprite(MarkerPrefab.gameObject, 32f, 32f);
 		GameObject b = EngineHost.CreatePrefab("Boom");
 		BoomPrefab = Add<Boom>(b);
 		BoomPrefab.sfx = Add<AudioSource>(b);
@@ -155,9 +155,8 @@ public static class Levels
 
 	static void Build(int level)
 	{
-		GameObject iface = InterfaceObject();
-		FontControl fonts = (FontControl)iface.GetComponent(typeof(FontControl));
-		Font font = fonts.Fonts.Length > 0 ? fonts.Fonts[0] : null;
+		InterfaceObject();
+		Font font = Prefabs.MenuFont;
 
 		// The game controller at the origin: missile, explosion and target pools share its space.
 		GameObject gcgo = Obj("GameController", Vector3.zero);
@@ -208,30 +207,32 @@ public static class Levels
 		tut.BackColor = new Color(0, 0, 0, 0.7f);
 		MakeDebriefing(font);
 		GameObject blackout = Obj("BlackOut", Vector3.zero);
-		Add<MeshRenderer>(blackout);
-		Add<PackedSprite>(blackout).Hide(true);
+		Sprite(blackout, Screen.width, Screen.height).Hide(true);
 		Add<BlackOut>(blackout).BackColor = new Color(0, 0, 0, 0.7f);
 		GameObject lockGo = Obj("MissileLock", Vector3.zero);
-		Add<MeshRenderer>(lockGo);
-		Add<PackedSprite>(lockGo);
+		Sprite(lockGo, 40f, 40f);
 		Add<MissileLock>(lockGo);
 		Button("missile", Interface._PlayerButtons.Missile, false, 0.4f, -0.3f);
 		Button("cannon", Interface._PlayerButtons.Cannon, true, 0.4f, 0.0f);
 		Button("thrust", Interface._PlayerButtons.Thrust, true, -0.4f, -0.3f);
+		GUITexture camButton = Picture("camera", new Vector3(0.92f, 0.9f, 0), null, "white");
+		camButton.gameObject.active = true;
+		Add<CameraButton>(camButton.gameObject);
 
 		// The ground and the runway trigger that rearms and repairs the landed aircraft.
 		Box(Obj("Ground", new Vector3(0, -5f, 0)), new Vector3(4000f, 10f, 4000f));
-		GameObject runway = Obj("Runway", new Vector3(0, 2f, 90f));
-		Box(runway, new Vector3(12f, 4f, 200f), true);
+		GameObject runway = Obj("Runway", new Vector3(0, 2f, 12.5f));
+		Box(runway, new Vector3(12f, 4f, 35f), true);
 		Add<AudioSource>(runway);
 		Add<Runway>(runway);
 
+		if (System.Environment.GetEnvironmentVariable("PROBE") != null) Add<DebugProbe>(Obj("Probe", Vector3.zero));
 		if (level <= 2)
 		{
-			Cube(new Vector3(0, 6f, 60f));
-			Cube(new Vector3(0, 6f, 100f));
-			Cube(new Vector3(-8f, 8f, 140f));
-			Cube(new Vector3(8f, 10f, 180f));
+			Cube(new Vector3(0, 1f, 40f));
+			Cube(new Vector3(6f, 4f, 50f));
+			Cube(new Vector3(-6f, 5f, 60f));
+			Cube(new Vector3(0, 8f, 80f));
 		}
 		else
 			Missions.Build(level);
@@ -243,8 +244,7 @@ public static class Levels
 		float size = 64f * Mathf.Max(Screen.width / 480f, Screen.height / 320f);
 		GameObject go = Obj(name, new Vector3(x * Screen.width, y * Screen.height, 0));
 		go.transform.localScale = new Vector3(size, size, 1f);
-		Add<MeshRenderer>(go);
-		Add<PackedSprite>(go);
+		Sprite(go, size, size);
 		ButtonCheck b = Add<ButtonCheck>(go);
 		b.Button = which;
 		b.CanHold = hold;
@@ -278,5 +278,64 @@ public static class Levels
 			t.pixelInset = new Rect(-64, -32, 128, 64);
 		go.active = false;
 		return t;
+	}
+
+	/// <summary>A sprite (PackedSprite with its renderer) that the host's screen listing shows as a GUI element of that pixel size.</summary>
+	public static PackedSprite Sprite(GameObject go, float width, float height)
+	{
+		Add<MeshRenderer>(go);
+		PackedSprite s = Add<PackedSprite>(go);
+		SpriteView v = Add<SpriteView>(go);
+		v.Size = new Vector2(width, height);
+		return s;
+	}
+}
+
+/// <summary>
+/// Stands in for the sprite camera's drawing: a sprite sits at its transform's position in pixels from the screen
+/// centre; this keeps a GUITexture over it (shown while its renderer is, in the sprite's colour) so the host can list it.
+/// </summary>
+public class SpriteView : MonoBehaviour
+{
+	public Vector2 Size;
+	GUITexture tex;
+
+	void LateUpdate()
+	{
+		if (tex == null)
+		{
+			tex = Levels.Add<GUITexture>(gameObject);
+			tex.texture = (Texture)Resources.Load("white");
+		}
+		SpriteRoot s = (SpriteRoot)GetComponent(typeof(SpriteRoot));
+		tex.enabled = renderer.enabled;
+		tex.color = s.color;
+		Vector3 p = transform.position;
+		tex.pixelInset = new Rect(p.x + (Screen.width - Size.x) / 2f - p.x * Screen.width, p.y + (Screen.height - Size.y) / 2f - p.y * Screen.height, Size.x, Size.y);
+	}
+}
+
+/// <summary>The level's camera button: a tap on it asks the main camera's CameraController to switch mode.</summary>
+public class CameraButton : MonoBehaviour
+{
+	void OnEnable() { Messenger<TouchInformation>.AddListener("TouchTap", TouchTap); }
+	void OnDisable() { Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTap); }
+
+	void TouchTap(TouchInformation TI)
+	{
+		if (guiTexture.HitTest(TI.Position) && Camera.main != null)
+			Camera.main.SendMessage("SwitchCamera");
+	}
+}
+public class DebugProbe : MonoBehaviour
+{
+	float t;
+	void Update()
+	{
+		t += Time.deltaTime;
+		if (t < 0.5f) return;
+		t = 0;
+		Aircraft a = GameController.instance.PlayerAircraft;
+		Debug.Log(string.Format("PROBE {0:0.0} state={1} pos={2} rot={3} hp={4:0.00} cam={5} m={6} c={7} lock={8}", Time.timeSinceLevelLoad, a.State, a.transform.position, a.transform.eulerAngles, a.Health, Camera.main.transform.position, a.Missiles, a.Cannon, GameController.instance.CurrentMissileLock));
 	}
 }

@@ -24,6 +24,11 @@ public static class Prefabs
 		return f;
 	}
 
+	public static T Add<T>(GameObject go) where T : Component
+	{
+		return (T)go.AddComponent(typeof(T));
+	}
+
 	/// <summary>A prefab child object of a prefab.</summary>
 	public static GameObject Child(string name, GameObject parent)
 	{
@@ -34,8 +39,8 @@ public static class Prefabs
 	{
 		GameObject go = Child(name, parent);
 		go.transform.localPosition = pos;
-		Levels.Add<MeshRenderer>(go);
-		TextMesh t = Levels.Add<TextMesh>(go);
+		Add<MeshRenderer>(go);
+		TextMesh t = Add<TextMesh>(go);
 		t.text = text;
 		return t;
 	}
@@ -72,13 +77,13 @@ public static class Prefabs
 			Clear();
 		GameObject go = iface = EngineHost.CreatePrefab("Interface");
 		go.tag = "Interface";
-		Levels.Add<Interface>(go);
+		Add<Interface>(go);
 
 		AircraftData.Vehicle Spitfire = AircraftData.Vehicle.Spitfire, Harrier = AircraftData.Vehicle.Harrier,
 			F16 = AircraftData.Vehicle.F16, RedBarron = AircraftData.Vehicle.RedBarron, A10 = AircraftData.Vehicle.A10,
 			Fokker = AircraftData.Vehicle.Fokker, J52 = AircraftData.Vehicle.Junkers52, Ling = AircraftData.Vehicle.Ling,
 			MIG29 = AircraftData.Vehicle.MIG29, Camel = AircraftData.Vehicle.Camel, F111 = AircraftData.Vehicle.F111;
-		LevelData levels = Levels.Add<LevelData>(go);
+		LevelData levels = Add<LevelData>(go);
 		levels.MissionData = new _LevelData[] {
 			Mission(0, "Flight School", new[] { Spitfire, Harrier, F16 }, new[] { F16 }, new[] { 1 }),
 			Mission(1, "Target Practice", new[] { Spitfire, Harrier, F16, RedBarron }, new[] { RedBarron }, new[] { 2 }),
@@ -88,33 +93,33 @@ public static class Prefabs
 			Mission(5, "Air Race", new[] { RedBarron, Fokker, Camel, Spitfire }, new[] { F111 }, new int[0]),
 		};
 		// AircraftData fills its roster in Awake.
-		Levels.Add<AircraftData>(go);
+		Add<AircraftData>(go);
 
-		AudioController audio = Levels.Add<AudioController>(go);
+		AudioController audio = Add<AudioController>(go);
 		AudioSource[] beeps = new AudioSource[5];
 		for (int i = 0; i < 5; i++)
-			beeps[i] = Levels.Add<AudioSource>(Child("Beep" + (i + 1), go));
+			beeps[i] = Add<AudioSource>(Child("Beep" + (i + 1), go));
 		audio.Beep1 = beeps[0]; audio.Beep2 = beeps[1]; audio.Beep3 = beeps[2]; audio.Beep4 = beeps[3]; audio.Beep5 = beeps[4];
 
 		// The music source is the root's only AudioSource, the one iTween.AudioTo fades.
-		Music music = Levels.Add<Music>(go);
-		music.MusicSource = Levels.Add<AudioSource>(go);
+		Music music = Add<Music>(go);
+		music.MusicSource = Add<AudioSource>(go);
 		GameObject tracks = Child("Tracks", go);
 		music.Tracks = new GameObject[(int)global::Music._MusicTracks.NONE];
 		for (int i = 0; i < music.Tracks.Length; i++)
 			music.Tracks[i] = Child(((global::Music._MusicTracks)i).ToString(), tracks);
 
-		FontControl fonts = Levels.Add<FontControl>(go);
+		FontControl fonts = Add<FontControl>(go);
 		fonts.Fonts = new Font[] { MenuFont, SmallFont };
 		fonts.FontsX2 = new Font[] { MenuFontX2, SmallFontX2 };
 
 		GameObject popup = EngineHost.CreatePrefab("AchievementPopup");
-		AchievementPopup ap = Levels.Add<AchievementPopup>(popup);
+		AchievementPopup ap = Add<AchievementPopup>(popup);
 		ap.tmesh = Mesh("Title", popup, Vector3.zero);
 		ap.tmesh2 = Mesh("Description", popup, new Vector3(0f, -0.05f, 0f));
-		Levels.Add<GameCenterInterface>(go).AchievementPopupPrefab = ap;
+		Add<GameCenterInterface>(go).AchievementPopupPrefab = ap;
 
-		Levels.Add<StoreInterface>(go).StoreList = new StoreItem[] {
+		Add<StoreInterface>(go).StoreList = new StoreItem[] {
 			Item("Upgrade Pack", "Unlocks the Jet Fighter 2 for every mission.", "$0.99", "upgradepack"),
 			Item("Future Fighter", "The fighter of tomorrow, today.", "$1.99", "futurefighter"),
 		};

@@ -9,6 +9,7 @@ using UnityEngine;
 
 public class RunnerOptions
 {
+	/// <summary>The PlayerPrefs file; null keeps them in memory only.</summary>
 	public string Prefs = "PlayerPrefs.txt";
 	public bool Debug;
 	public int Width = 480, Height = 320;
@@ -16,7 +17,7 @@ public class RunnerOptions
 	/// <summary>Time run after the first scene loads, as the player's start-up.</summary>
 	public float StartSeconds = 1f;
 	/// <summary>Time run after tap, hold, drag and open, so the screen has settled when listed.</summary>
-	public float SettleSeconds = 0.5f;
+	public float SettleSeconds = 0.4f;
 	/// <summary>Where log lines and listings go (none when null).</summary>
 	public TextWriter Output;
 }
@@ -187,7 +188,7 @@ public class Runner
 			n = System.Math.Max(1, n);
 		for (int i = 1; i <= n; i++)
 		{
-			EngineHost.SetTouch(0, between == TouchPhase.Moved ? Vector2.Lerp(from, to, (float)i / n) : from, between);
+			EngineHost.SetTouch(0, between == TouchPhase.Moved ? from + (to - from) * ((float)i / n) : from, between);
 			EngineHost.Step();
 		}
 		EngineHost.SetTouch(0, to, TouchPhase.Ended);
@@ -198,13 +199,14 @@ public class Runner
 
 	/// <summary>
 	/// What is on screen, top to bottom: GUI elements (GUIText with text, GUITexture with a texture,
-	/// not fully transparent, on an active object, inside the screen) as
+	/// not fully transparent, on an active object, on the screen) as
 	/// <c>gui NAME "TEXT" (x,y) [x,y wxh]</c> (text anchor point, image pixel rect), then text meshes
-	/// with their world position, then the activity indicator when it spins.
+	/// with their world position, left to right, then the activity indicator when it spins.
 	/// </summary>
 	public List<string> ScreenLines()
 	{
-		List<KeyValuePair<float, string>> gui = new List<KeyValuePair<float, string>>(), meshes = new List<KeyValuePair<float, string>>();
+		List<KeyValuePair<float, string>> gui = new List<KeyValuePair<float, string>>();
+		List<KeyValuePair<Vector3, string>> meshes = new List<KeyValuePair<Vector3, string>>();
 		int w = Screen.width, h = Screen.height;
 		foreach (GameObject go in EngineHost.SceneObjects())
 		{
@@ -217,8 +219,10 @@ public class Runner
 			float top = float.MinValue;
 			if (text != null && text.enabled && text.color.a > 0f && !string.IsNullOrEmpty(text.text))
 			{
+				// Nothing is drawn, so the block's height is taken as 16 pixels a line about its anchor.
 				Vector2 q = EngineHost.ScreenPoint(text);
-				if (q.x >= 0 && q.x <= w && q.y >= 0 && q.y <= h)
+				float height = 16f * text.text.Split('\n').Length, above = height * ((int)text.anchor / 3) * 0.5f;
+				if (q.x >= 0 && q.x <= w && q.y + above > 0 && q.y + above - height < h)
 				{
 					s += string.Format(Inv, " \"{0}\" ({1:0},{2:0})", Escape(text.text), q.x, q.y);
 					top = q.y;
@@ -242,17 +246,13 @@ public class Runner
 					continue;
 				Vector3 v = go.transform.position;
 				Transform parent = go.transform.parent;
-				meshes.Add(new KeyValuePair<float, string>(v.y, string.Format(Inv, "mesh {0}{1} \"{2}\" ({3:0.##},{4:0.##},{5:0.##})",
+				meshes.Add(new KeyValuePair<Vector3, string>(v, string.Format(Inv, "mesh {0}{1} \"{2}\" ({3:0.##},{4:0.##},{5:0.##})",
 					parent != null ? parent.name + "/" : "", go.name, Escape(mesh.text), v.x, v.y, v.z)));
 			}
 		}
-		List<string> lines = new List<string>();
-		foreach (var list in new[] { gui, meshes })
-		{
-			// OrderByDescending is stable: equal heights keep creation order.
-			foreach (var kv in list.OrderByDescending(kv => kv.Key))
-				lines.Add(kv.Value);
-		}
+		// OrderBy is stable: equal places keep creation order.
+		List<string> lines = gui.OrderByDescending(kv => kv.Key).Select(kv => kv.Value).ToList();
+		lines.AddRange(meshes.OrderBy(kv => Mathf.Round(kv.Key.x)).ThenByDescending(kv => kv.Key.y).Select(kv => kv.Value));
 		if (EngineHost.SpinnerShown)
 			lines.Add("spinner");
 		return lines;

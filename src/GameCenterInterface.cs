@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// The game's side of Game Center, on the Interface object: knows the achievements, keeps their
@@ -40,22 +39,6 @@ public class GameCenterInterface : MonoBehaviour
 			new Achievement("100missiles.solronia", "Launcher", "Fire 100 missiles"),
 			new Achievement("10000missiles.solronia", "Arsenal", "Fire 10000 missiles")
 		};
-	}
-
-	void OnEnable()
-	{
-		GameCenterManager.achievementsLoaded += achievementsLoaded;
-	}
-
-	void OnDisable()
-	{
-		GameCenterManager.achievementsLoaded -= achievementsLoaded;
-	}
-
-	void Start()
-	{
-		// Progress reported on earlier runs comes back from Game Center.
-		GameCenterBinding.getAchievements();
 	}
 
 	Achievement Find(string id)
@@ -103,15 +86,5 @@ public class GameCenterInterface : MonoBehaviour
 	public void ReportScore(int mission, float score)
 	{
 		GameCenterBinding.reportScore((long)score, "mission" + (mission + 1) + ".solronia");
-	}
-
-	void achievementsLoaded(List<GameCenterAchievement> achievements)
-	{
-		foreach (GameCenterAchievement loaded in achievements)
-		{
-			Achievement a = Find(loaded.identifier);
-			if (a != null)
-				a.Progress = Mathf.Max(a.Progress, Mathf.Min(loaded.percentComplete / 100f, 1f));
-		}
 	}
 }

@@ -43,7 +43,7 @@ public class Interface : MonoBehaviour
 	public StoreInterface StoreInterface;
 
 	public int Difficulty;
-	public float MusicVolume = 1f;
+	public float MusicVolume;
 	public float MasterVolume = 1f;
 
 	public bool[] PlayerButtons = new bool[3];
@@ -83,7 +83,7 @@ public class Interface : MonoBehaviour
 		Calibration = new Vector3(PlayerPrefs.GetFloat("ControllerCalibrationX", 0f),
 			PlayerPrefs.GetFloat("ControllerCalibrationY", 0f),
 			PlayerPrefs.GetFloat("ControllerCalibrationZ", -1f));
-		MusicVolume = PlayerPrefs.GetFloat("Music", 1f);
+		MusicVolume = PlayerPrefs.GetFloat("Music", 0f);
 		MasterVolume = PlayerPrefs.GetFloat("Master", 1f);
 		AudioListener.volume = MasterVolume;
 		Difficulty = PlayerPrefs.GetInt("Difficulty", 0);

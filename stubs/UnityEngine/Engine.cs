@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: the player loop (waking, Start, Update, coroutines, Invoke, LateUpdate, visibility, destroys, level loads).
+// Plain stand-in for the Unity engine: the player loop (waking, Start, triggers, Update, coroutines, Invoke, LateUpdate, visibility, destroys, level loads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,15 +8,13 @@ namespace UnityEngine
 {
 	internal static class Engine
 	{
-		internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string methodName; internal double due; internal float repeat; internal int frame; }
+		internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string methodName; internal double due; internal int frame; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<GameObject> prefabObjects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly List<KeyValuePair<Object, double>> timedDestroy = new List<KeyValuePair<Object, double>>();
@@ -29,15 +27,14 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); prefabObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-			scenes.Clear(); sceneOrder.Clear(); prefabs.Clear(); pendingDestroy.Clear(); timedDestroy.Clear(); pendingWake.Clear();
+			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
+			scenes.Clear(); prefabs.Clear(); pendingDestroy.Clear(); timedDestroy.Clear(); pendingWake.Clear();
 			building = false; pendingLevel = null; frame = 0; time = realtime = levelTime = 0;
 			Time.timeScale = 1f;
 			Application.loadedLevelName = "";
-			Application.loadedLevel = -1;
 		}
 
-		internal static void Register(GameObject go) { (go.isPrefab ? prefabObjects : objects).Add(go); }
+		internal static void Register(GameObject go) { if (!go.isPrefab) objects.Add(go); }
 
 		internal static Type FindType(string name)
 		{
@@ -54,7 +51,7 @@ namespace UnityEngine
 			foreach (Component c in list)
 			{
 				if (c.gameObject.isPrefab) continue;
-				if (c is MonoBehaviour mb && !behaviours.Contains(mb)) behaviours.Add(mb);
+				if (c is MonoBehaviour mb) behaviours.Add(mb);
 				if (building) pendingWake.Add(c);
 			}
 			if (!building) foreach (Component c in list) Wake(c);
@@ -65,8 +62,8 @@ namespace UnityEngine
 			if (c.awoken || c.destroyed || c.gameObject.isPrefab || !c.gameObject.isActive) return;
 			c.awoken = true;
 			if (!(c is MonoBehaviour mb)) return;
-			Call(c, "Awake", null, false);
-			if (!c.destroyed && mb.enabled && c.gameObject.isActive) Call(c, "OnEnable", null, false);
+			Call(c, "Awake", null);
+			if (!c.destroyed && mb.enabled && c.gameObject.isActive) Call(c, "OnEnable", null);
 		}
 
 		internal static void ActiveChanged(GameObject go, bool active)
@@ -75,7 +72,7 @@ namespace UnityEngine
 			{
 				if (c.destroyed || !(c is MonoBehaviour mb)) continue;
 				if (active && !c.awoken) { if (!(building && pendingWake.Contains(c))) Wake(c); }
-				else if (c.awoken && mb.enabled) Call(c, active ? "OnEnable" : "OnDisable", null, false);
+				else if (c.awoken && mb.enabled) Call(c, active ? "OnEnable" : "OnDisable", null);
 				if (!active) StopCoroutines(mb);
 			}
 		}
@@ -94,7 +91,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method by name; false when the component has none.</summary>
-		internal static bool Call(Component c, string name, object value, bool message)
+		internal static bool Call(Component c, string name, object value)
 		{
 			bool found;
 			Invoke(c, name, value, out found);
@@ -170,9 +167,9 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
 		{
-			invokes.Add(new InvokeEntry { owner = owner, methodName = name, due = time + delay, repeat = repeat, frame = frame });
+			invokes.Add(new InvokeEntry { owner = owner, methodName = name, due = time + delay, frame = frame });
 		}
 
 		// ---- destroying ----
@@ -192,10 +189,10 @@ namespace UnityEngine
 				foreach (GameObject g in tree)
 					if (g.isActive)
 						foreach (Component c in g.components.ToArray())
-							if (c is MonoBehaviour mb && c.awoken && mb.enabled && !c.destroyed) Call(c, "OnDisable", null, false);
+							if (c is MonoBehaviour mb && c.awoken && mb.enabled && !c.destroyed) Call(c, "OnDisable", null);
 				foreach (GameObject g in tree)
 					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour && c.awoken && !c.destroyed) Call(c, "OnDestroy", null, false);
+						if (c is MonoBehaviour && c.awoken && !c.destroyed) Call(c, "OnDestroy", null);
 				foreach (GameObject g in tree)
 				{
 					g.destroyed = true;
@@ -208,8 +205,8 @@ namespace UnityEngine
 				if (c is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
 				if (c is MonoBehaviour mb && c.awoken)
 				{
-					if (mb.enabled && c.gameObject.isActive) Call(c, "OnDisable", null, false);
-					Call(c, "OnDestroy", null, false);
+					if (mb.enabled && c.gameObject.isActive) Call(c, "OnDisable", null);
+					Call(c, "OnDestroy", null);
 				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
@@ -253,9 +250,11 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			Sweep();
 			Application.loadedLevelName = name;
-			Application.loadedLevel = sceneOrder.IndexOf(name);
 			levelTime = 0;
 			Build(build);
+			int index = new List<string>(scenes.Keys).IndexOf(name);
+			foreach (MonoBehaviour b in behaviours.ToArray())
+				if (b.awoken && Runs(b)) Invoke(b, "OnLevelWasLoaded", index);
 		}
 
 		// ---- the frame ----
@@ -275,7 +274,8 @@ namespace UnityEngine
 				b.started = true;
 				if (Invoke(b, "Start", null) is IEnumerator routine && !b.destroyed) StartCoroutine(b, routine, null);
 			}
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Runs(b)) Call(b, "Update", null, false);
+			if (Time.timeScale > 0f) Physics.Step();
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Runs(b)) Call(b, "Update", null);
 
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -286,11 +286,10 @@ namespace UnityEngine
 			}
 			foreach (InvokeEntry inv in invokes.ToArray())
 			{
-				if (inv.owner.destroyed || inv.frame >= frame || time + 1e-5 < inv.due || !invokes.Contains(inv)) continue;
-				if (inv.repeat > 0f) inv.due += inv.repeat; else invokes.Remove(inv);
-				Call(inv.owner, inv.methodName, null, false);
+				if (inv.owner.destroyed || inv.frame >= frame || time + 1e-5 < inv.due || !invokes.Remove(inv)) continue;
+				Call(inv.owner, inv.methodName, null);
 			}
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Runs(b)) Call(b, "LateUpdate", null, false);
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Runs(b)) Call(b, "LateUpdate", null);
 
 			UpdateVisibility();
 

@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!Engine.sceneOrder.Contains(name)) Engine.sceneOrder.Add(name);
 			Engine.scenes[name] = build;
 		}
 		public static void RegisterPrefab(string path, Object prefab) { Engine.prefabs[path] = prefab; }

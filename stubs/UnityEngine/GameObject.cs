@@ -18,10 +18,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool live, bool prefab = false)
 		{
 			_name = name;
@@ -48,12 +44,6 @@ namespace UnityEngine
 				if (!isPrefab && !destroyed) Engine.ActiveChanged(this, value);
 			}
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			active = state;
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
-		}
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// ---- components ----
 		public Component AddComponent(Type componentType)
@@ -63,7 +53,6 @@ namespace UnityEngine
 			return c;
 		}
 		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		internal Component AddComponentRaw(Type type)
 		{
@@ -83,64 +72,37 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return GetComponent(Engine.FindType(type)); }
-		public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
+		internal Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public Component GetComponentInChildren(Type type)
 		{
 			Component[] all = GetComponentsInChildren(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		/// <summary>Unity 3: the components on this object and its descendants whose own active flag is set.</summary>
+		public Component[] GetComponentsInChildren(Type type)
 		{
 			List<Component> found = new List<Component>();
-			Collect(type, includeInactive, found);
+			Collect(type, found);
 			return found.ToArray();
 		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return Array.ConvertAll(GetComponentsInChildren(typeof(T)), c => (T)c); }
-		void Collect(Type type, bool includeInactive, List<Component> found)
+		void Collect(Type type, List<Component> found)
 		{
 			if (destroyed) return;
-			if (isActive || includeInactive) found.AddRange(GetComponents(type));
-			foreach (Transform child in transform.children) child.gameObject.Collect(type, includeInactive, found);
+			if (isActive) found.AddRange(GetComponents(type));
+			foreach (Transform child in transform.children) child.gameObject.Collect(type, found);
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		// ---- finding ----
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject go in Engine.objects)
-					if (!go.destroyed && go.transform.parent == null && go.name == parts[0])
-					{
-						Transform t = go.transform.Find(parts[1]);
-						if (t != null && t.gameObject.isActive) return t.gameObject;
-					}
-				return null;
-			}
-			foreach (GameObject go in Engine.objects) if (!go.destroyed && go.isActive && go.name == name) return go;
-			return null;
-		}
 		public static GameObject FindWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.objects) if (!go.destroyed && go.isActive && go.tag == tag) return go;
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.objects.FindAll(go => !go.destroyed && go.isActive && go.tag == tag).ToArray();
-		}
 
 		// ---- messages ----
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -159,18 +121,6 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent) any |= t.gameObject.Deliver(methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
-		}
-		bool Broadcast(string methodName, object value)
-		{
-			bool any = isActive && Deliver(methodName, value);
-			foreach (Transform child in transform.children.ToArray()) any |= child.gameObject.Broadcast(methodName, value);
-			return any;
-		}
 		void NoReceiver(string methodName) { Debug.LogError("SendMessage " + methodName + " has no receiver!"); }
 
 		/// <summary>Calls the method on every script of this object that has it; true when one had it.</summary>
@@ -179,7 +129,7 @@ namespace UnityEngine
 			if (destroyed) return false;
 			bool any = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) any |= Engine.Call(c, methodName, value, true);
+				if (c is MonoBehaviour && !c.destroyed) any |= Engine.Call(c, methodName, value);
 			return any;
 		}
 	}

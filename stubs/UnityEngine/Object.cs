@@ -9,7 +9,6 @@ namespace UnityEngine
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
@@ -37,11 +36,9 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -49,19 +46,10 @@ namespace UnityEngine
 		}
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (Object o in FindObjectsOfType(type)) return o;
-			return null;
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.objects)
-			{
-				if (go.destroyed || !go.active) continue;
-				if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
-				foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
-			}
-			return found.ToArray();
+				if (!go.destroyed && go.isActive)
+					foreach (Component c in go.components) if (type.IsInstanceOfType(c)) return c;
+			return null;
 		}
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null); }

@@ -31,20 +31,14 @@ namespace UnityEngine
 	{
 		public Vector3 point, normal;
 		public float distance;
-		public Collider collider;
+		internal Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller { get; internal set; }
-		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
-		public float moveLength { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Collider : Component
@@ -88,9 +82,7 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
-		public CollisionFlags collisionFlags { get; private set; }
-		public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
+		public float radius = 0.5f, height = 2f;
 		[NonSerialized] readonly HashSet<Collider> triggers = new HashSet<Collider>();
 
 		internal override Bounds WorldBounds()
@@ -118,18 +110,16 @@ namespace UnityEngine
 				flags |= push.y > 0f ? CollisionFlags.Below : push.y < 0f ? CollisionFlags.Above : CollisionFlags.Sides;
 				ControllerColliderHit hit = new ControllerColliderHit
 				{
-					controller = this, collider = c, normal = push.normalized, moveDirection = motion.normalized, moveLength = motion.magnitude,
-					point = c.WorldBounds().ClosestPoint(transform.position)
+					normal = push.normalized, point = c.WorldBounds().ClosestPoint(transform.position)
 				};
 				gameObject.Deliver("OnControllerColliderHit", hit);
 				if (!Live) break;
 			}
-			collisionFlags = flags;
 			if (Live) UpdateTriggers(others);
 			return flags;
 		}
 
-		void UpdateTriggers(List<Collider> others)
+		internal void UpdateTriggers(List<Collider> others)
 		{
 			Bounds me = WorldBounds();
 			foreach (Collider c in others)
@@ -155,6 +145,13 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		/// <summary>The physics step: controllers standing in triggers get their enter and exit messages without moving.</summary>
+		internal static void Step()
+		{
+			List<Collider> all = Colliders(-1);
+			foreach (Collider c in all) if (c is CharacterController cc && cc.Live) cc.UpdateTriggers(all);
+		}
+
 		internal static List<Collider> Colliders(int layerMask)
 		{
 			List<Collider> list = new List<Collider>();
@@ -191,20 +188,11 @@ namespace UnityEngine
 				if (!any || h.distance < hitInfo.distance) { hitInfo = h; any = true; }
 			return any;
 		}
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return SphereCast(origin, radius, direction, out hitInfo, distance, -1);
-		}
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float distance, int layerMask)
 		{
 			return Cast(origin, radius, direction, distance, layerMask).ToArray();
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			return SphereCast(origin, 0f, direction, out hitInfo, distance, layerMask);
-		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, -1); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
 			return Colliders(layerMask).FindAll(c => (c.WorldBounds().ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();

@@ -10,7 +10,6 @@ namespace UnityEngine
 		[NonSerialized] bool instanced;
 		[NonSerialized] internal bool visible;
 
-		public Material sharedMaterial { get { return _material; } set { _material = value; instanced = false; } }
 		/// <summary>This renderer's own copy of its material, made on first use as Unity does.</summary>
 		public Material material
 		{
@@ -21,7 +20,6 @@ namespace UnityEngine
 			}
 			set { _material = value; instanced = true; }
 		}
-		public bool isVisible { get { return visible; } }
 		/// <summary>A unit cube under the renderer's transform.</summary>
 		public Bounds bounds
 		{
@@ -37,10 +35,7 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f;
-	}
+	public class TrailRenderer : Renderer { }
 
 	public class MeshFilter : Component
 	{
@@ -53,13 +48,11 @@ namespace UnityEngine
 		public bool emit = true;
 		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
 		public void ClearParticles() { }
-		public void Emit() { }
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-		public int cullingMask = -1;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -76,17 +69,14 @@ namespace UnityEngine
 		public static Camera mainCamera { get { return main; } }
 		/// <summary>Nothing renders, so no camera is ever rendering.</summary>
 		public static Camera current { get { return null; } }
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
+		float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>Perspective projection: x, y in pixels from the bottom left, z the depth in world units.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = ViewportPoint(position);
-			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-		public Vector3 WorldToViewportPoint(Vector3 position) { return ViewportPoint(position); }
 
 		Vector3 ViewportPoint(Vector3 position)
 		{
@@ -115,9 +105,7 @@ namespace UnityEngine
 	public class GUIElement : Behaviour
 	{
 		public bool HitTest(Vector3 screenPosition) { return HitTest(screenPosition, null); }
-		public bool HitTest(Vector3 screenPosition, Camera camera) { return enabled && gameObject.isActive && GetScreenRect().Contains(screenPosition); }
-		public virtual Rect GetScreenRect() { return GetScreenRect(null); }
-		public Rect GetScreenRect(Camera camera) { return ScreenRect(); }
+		public bool HitTest(Vector3 screenPosition, Camera camera) { return ScreenRect().Contains(screenPosition); }
 		internal virtual Rect ScreenRect()
 		{
 			Vector3 p = transform.position;
@@ -146,7 +134,6 @@ namespace UnityEngine
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Vector2 pixelOffset;
-		public float lineSpacing = 1f;
 	}
 
 	public class TextMesh : Component
@@ -156,27 +143,22 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
-		public float characterSize = 1f, offsetZ;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		[NonSerialized] bool playing;
 		[NonSerialized] double startedAt;
 
-		/// <summary>Playing from Play() until Stop() or, unless looping, the clip's length has passed (real time).</summary>
+		/// <summary>Playing from Play() until, unless looping, the clip's length has passed (real time).</summary>
 		public bool isPlaying
 		{
 			get { return playing && (loop || clip == null || (Engine.realtime - startedAt) * Math.Abs(pitch) < clip.length); }
 		}
 		public void Play() { playing = true; startedAt = Engine.realtime; }
-		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class AudioListener : Behaviour

@@ -14,34 +14,21 @@ namespace UnityEngine
 		public static int frameCount { get { return Engine.frame; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
 		/// <summary>Loads at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
-		public static void LoadLevel(int index)
-		{
-			if (index >= 0 && index < Engine.sceneOrder.Count) LoadLevel(Engine.sceneOrder[index]);
-			else Debug.LogError("Level " + index + " couldn't be loaded.");
-		}
 	}
 
 	public static class Debug
 	{
 		public static bool isDebugBuild { get { return EngineHost.DebugBuild; } }
 		public static void Log(object message) { EngineHost.Write(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { EngineHost.Write("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { EngineHost.Write("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void Break() { }
@@ -53,9 +40,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get { return Time.deltaTime; } }
-		public int tapCount { get { return 1; } }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -77,7 +61,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return downThisFrame.Contains(key); }
 		public static int touchCount { get { return touchList.Count; } }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		internal static void SetKey(KeyCode key, bool down)
@@ -90,7 +73,7 @@ namespace UnityEngine
 			int i = touchList.FindIndex(t => t.fingerId == fingerId);
 			Touch touch = new Touch { fingerId = fingerId, position = position, phase = phase };
 			if (i < 0) touchList.Add(touch);
-			else { touch.deltaPosition = position - touchList[i].position; touchList[i] = touch; }
+			else touchList[i] = touch;
 		}
 		internal static void RemoveTouch(int fingerId) { touchList.RemoveAll(t => t.fingerId == fingerId); }
 		internal static void BeginFrame()
@@ -102,7 +85,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			downThisFrame.Clear();
-			for (int i = 0; i < touchList.Count; i++) { Touch t = touchList[i]; t.deltaPosition = Vector2.zero; touchList[i] = t; }
 		}
 		internal static void Reset()
 		{
