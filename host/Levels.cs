@@ -114,7 +114,6 @@ public static class Levels
 	static Aircraft MakeAircraft(string name)
 	{
 		GameObject go = EngineHost.CreatePrefab(name);
-		go.tag = "Player";
 		Aircraft a = Add<Aircraft>(go);
 		a.State = global::Aircraft._AirplaneStaes.Landeded;
 		CharacterController cc = Add<CharacterController>(go);
@@ -215,24 +214,25 @@ public static class Levels
 		Button("missile", Interface._PlayerButtons.Missile, false, 0.4f, -0.3f);
 		Button("cannon", Interface._PlayerButtons.Cannon, true, 0.4f, 0.0f);
 		Button("thrust", Interface._PlayerButtons.Thrust, true, -0.4f, -0.3f);
-		GUITexture camButton = Picture("camera", new Vector3(0.92f, 0.9f, 0), null, "white");
+		GUITexture camButton = Picture("camera", new Vector3(0.9f, 0.9f, 0), null, "white");
+		camButton.pixelInset = new Rect(-32, -16, 64, 32);
 		camButton.gameObject.active = true;
+		Add<GUIText>(camButton.gameObject).anchor = TextAnchor.MiddleCenter;
 		Add<CameraButton>(camButton.gameObject);
 
 		// The ground and the runway trigger that rearms and repairs the landed aircraft.
 		Box(Obj("Ground", new Vector3(0, -5f, 0)), new Vector3(4000f, 10f, 4000f));
-		GameObject runway = Obj("Runway", new Vector3(0, 2f, 12.5f));
-		Box(runway, new Vector3(12f, 4f, 35f), true);
+		GameObject runway = Obj("Runway", new Vector3(0, 0.75f, 20f));
+		Box(runway, new Vector3(12f, 1.5f, 50f), true);
 		Add<AudioSource>(runway);
 		Add<Runway>(runway);
 
-		if (System.Environment.GetEnvironmentVariable("PROBE") != null) Add<DebugProbe>(Obj("Probe", Vector3.zero));
 		if (level <= 2)
 		{
-			Cube(new Vector3(0, 1f, 40f));
-			Cube(new Vector3(6f, 4f, 50f));
-			Cube(new Vector3(-6f, 5f, 60f));
-			Cube(new Vector3(0, 8f, 80f));
+			Cube(new Vector3(0, 1f, 55f));
+			Cube(new Vector3(6f, 4f, 65f));
+			Cube(new Vector3(-6f, 5f, 75f));
+			Cube(new Vector3(0, 8f, 95f));
 		}
 		else
 			Missions.Build(level);
@@ -260,7 +260,7 @@ public static class Levels
 		Debriefing d = Add<Debriefing>(go);
 		d.Stars = new GUITexture[3];
 		for (int i = 0; i < 3; i++)
-			d.Stars[i] = Picture("Star" + (i + 1), new Vector3(-0.12f + i * 0.12f, -0.3f, 1f), go.transform, "star");
+			d.Stars[i] = Picture("Star" + (i + 1), new Vector3(-0.12f + i * 0.12f, -0.25f, 1f), go.transform, "star");
 		d.Aircraft = Picture("RewardAircraft", new Vector3(1.5f, -0.3f, 1f), go.transform, null).gameObject;
 		d.Level = Picture("RewardLevel", new Vector3(1.5f, -0.4f, 1f), go.transform, null).gameObject;
 	}
@@ -326,16 +326,10 @@ public class CameraButton : MonoBehaviour
 		if (guiTexture.HitTest(TI.Position) && Camera.main != null)
 			Camera.main.SendMessage("SwitchCamera");
 	}
-}
-public class DebugProbe : MonoBehaviour
-{
-	float t;
+
 	void Update()
 	{
-		t += Time.deltaTime;
-		if (t < 0.5f) return;
-		t = 0;
-		Aircraft a = GameController.instance.PlayerAircraft;
-		Debug.Log(string.Format("PROBE {0:0.0} state={1} pos={2} rot={3} hp={4:0.00} cam={5} m={6} c={7} lock={8}", Time.timeSinceLevelLoad, a.State, a.transform.position, a.transform.eulerAngles, a.Health, Camera.main.transform.position, a.Missiles, a.Cannon, GameController.instance.CurrentMissileLock));
+		CameraController cc = Camera.main != null ? (CameraController)Camera.main.GetComponent(typeof(CameraController)) : null;
+		guiText.text = cc != null ? cc.Mode.ToString() : "";
 	}
 }

@@ -1,2 +1,182 @@
-// Per-mission content of levels 3 to 6 (written by the missions helper; this is a placeholder until then).
-public static class Missions { public static void Build(int level) { } }
+// The per-mission content of levels 3 to 6, built inside the level's scene build after the common content of
+// Levels.Build: the level script, its objectives and what they need. The runway starts at the spawn point at the
+// origin and runs along +z; everything here sits a short flight ahead of it. Placeholder models are empty objects.
+using UnityEngine;
+
+public static class Missions
+{
+	static T Add<T>(GameObject go) where T : Component { return Levels.Add<T>(go); }
+	static GameObject Obj(string name, Vector3 pos, Transform parent = null) { return Levels.Obj(name, pos, parent); }
+
+	public static void Build(int level)
+	{
+		GameController gc = (GameController)GameObject.FindWithTag("GameController").GetComponent(typeof(GameController));
+		switch (level)
+		{
+			case 3: Level3(); break;
+			case 4: Level4(); break;
+			case 5: Level5(gc); break;
+			case 6: Level6(gc); break;
+		}
+	}
+
+	/// <summary>Photo recon: the camera pod and a grid of flat ground targets, rows of primary and secondary
+	/// targets taking turns, 45 to 54 units ahead; each row is filmed from 5 to 15 units above it.</summary>
+	static void Level3()
+	{
+		int priLayer = LayerMask.NameToLayer("PhotoPrimary"), secLayer = LayerMask.NameToLayer("PhotoSecondary");
+		GameObject pri = Obj("PrimaryTargets", Vector3.zero), sec = Obj("SecondaryTargets", Vector3.zero);
+		for (int row = 0; row < 4; row++)
+			for (int col = -2; col <= 2; col++)
+			{
+				bool primary = row % 2 == 0;
+				GameObject t = Obj(primary ? "PhotoTarget" : "PhotoTarget2", new Vector3(col * 2f, 0, 45f + row * 3f), (primary ? pri : sec).transform);
+				t.layer = primary ? priLayer : secLayer;
+				Levels.Box(t, new Vector3(2f, 0.2f, 2f));
+			}
+		GameObject podGo = Obj("CameraPod", Vector3.zero);
+		Add<AudioSource>(podGo).loop = true;
+		CameraPod pod = Add<CameraPod>(podGo);
+		pod.raymask1 = 1 << priLayer;
+		pod.raymask2 = 1 << secLayer;
+		Level3 l = Add<Level3>(Obj("Level3", Vector3.zero));
+		l.PriMissionParents = new GameObject[] { pri };
+		l.SecMissionParents = new GameObject[] { sec };
+	}
+
+	/// <summary>Ground attack: three tanks as the primary objective, two practice cubes as the secondary.</summary>
+	static void Level4()
+	{
+		GameObject tanks = Obj("Tanks", Vector3.zero);
+		Tank(new Vector3(-4f, 0.5f, 45f), tanks.transform);
+		Tank(new Vector3(0, 0.5f, 52f), tanks.transform);
+		Tank(new Vector3(4f, 0.5f, 59f), tanks.transform);
+		Level4 l = Add<Level4>(Obj("Level4", Vector3.zero));
+		l.PriMissionParents = new GameObject[] { tanks };
+		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-6f, 5f, 65f), new Vector3(6f, 6f, 75f)) };
+	}
+
+	static void Tank(Vector3 pos, Transform parent)
+	{
+		GameObject t = Obj("Tank", pos, parent);
+		Levels.Box(t, new Vector3(2f, 1f, 3f));
+		Levels.Lockable(t);
+		Add<EnemyTank>(t);
+	}
+
+	static GameObject Cubes(Vector3 a, Vector3 b)
+	{
+		GameObject cubes = Obj("Cubes", Vector3.zero);
+		Levels.Cube(a, 2f, cubes.transform);
+		Levels.Cube(b, 2f, cubes.transform);
+		return cubes;
+	}
+
+	/// <summary>Dogfight: two fighters patrolling a zone to the right of the flight line, which attack while the
+	/// player is in it and until the player leaves the wider attack zone; cubes as the secondary objective; two
+	/// doors across the flight line, the near one opened by the red key the level holds, the far one needing green.</summary>
+	static void Level5(GameController gc)
+	{
+		Zone patrol = MakeZone("PatrolZone", new Vector3(20f, 6f, 60f), new Vector3(50f, 30f, 50f));
+		Zone attack = MakeZone("AttackZone", new Vector3(20f, 10f, 50f), new Vector3(160f, 60f, 160f));
+		GameObject enemies = Obj("Enemies", Vector3.zero);
+		Enemy(new Vector3(30f, 8f, 60f), enemies.transform, patrol, attack);
+		Enemy(new Vector3(10f, 8f, 70f), enemies.transform, patrol, attack);
+		Level5 l = Add<Level5>(Obj("Level5", Vector3.zero));
+		l.PriMissionParents = new GameObject[] { enemies };
+		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-12f, 5f, 60f), new Vector3(-12f, 7f, 75f)) };
+		gc.MyKeys = (int)GameController._Keys.Red;
+		Door("RedDoor", new Vector3(-2f, 2f, 45f), GameController._Keys.Red);
+		Door("GreenDoor", new Vector3(-2f, 2f, 70f), GameController._Keys.Green);
+	}
+
+	static Zone MakeZone(string name, Vector3 pos, Vector3 size)
+	{
+		Zone z = Add<Zone>(Obj(name, pos));
+		z.ZoneSize = size;
+		return z;
+	}
+
+	/// <summary>A door 4 wide and 4 high hinged at its left edge: it swings 90 degrees about the hinge.</summary>
+	static void Door(string name, Vector3 hinge, GameController._Keys key)
+	{
+		GameObject go = Obj(name, hinge);
+		go.layer = Levels.TargetLayer;
+		Levels.Box(go, new Vector3(4f, 4f, 1f)).center = new Vector3(2f, 0, 0);
+		DoorLock d = Add<DoorLock>(go);
+		d.DoorState = DoorLock._DoorStates.Closed;
+		d.DoorClosedY = 0;
+		d.DoorOpenY = 90f;
+		d.UnlockKeys = new GameController._Keys[] { key };
+		Add<SwitchTarget>(go);
+	}
+
+	/// <summary>A computer-flown plane: character controller, flight model and pilot, lockable by the player.</summary>
+	static AircraftAiPilot Plane(string name, Vector3 pos, Transform parent)
+	{
+		GameObject go = Obj(name, pos, parent);
+		CharacterController cc = Add<CharacterController>(go);
+		cc.radius = 0.5f;
+		cc.height = 1f;
+		Levels.Lockable(go);
+		AircraftAI ai = Add<AircraftAI>(go);
+		ai.Smoke = Add<ParticleEmitter>(Obj("Smoke", new Vector3(0, 0, -0.5f), go.transform));
+		ai.Smoke.emit = false;
+		return Add<AircraftAiPilot>(go);
+	}
+
+	static void Enemy(Vector3 pos, Transform parent, Zone patrol, Zone attack)
+	{
+		AircraftAiPilot p = Plane("Enemy", pos, parent);
+		p.PatrolZone = patrol;
+		p.AttackZone = attack;
+		p.Mission = AircraftAiPilot.aimission.Intercept;
+		p.State = AircraftAiPilot.states.Patrol;
+		Transform t = p.transform;
+		GameObject g = Obj("Gun", new Vector3(0, 0, 0.8f), t);
+		Add<TrailRenderer>(g);
+		Add<AudioSource>(g);
+		EnemyAircraftMachineGun gun = Add<EnemyAircraftMachineGun>(g);
+		gun.StartPosition = Obj("GunStart", new Vector3(0, 0, 0.8f), t).transform;
+		gun.EndPosition = Obj("GunEnd", new Vector3(0, 0, 10f), t).transform;
+		gun.Aircraft = p;
+		gun.raymask = 1 << 0;
+		GameObject bar = Obj("HealthBar", new Vector3(0, 1f, 0), t);
+		PlaneHealthBar hb = Add<PlaneHealthBar>(bar);
+		hb.plane = (AircraftAI)p.GetComponent(typeof(AircraftAI));
+		hb.BarBack = Add<PackedSprite>(Obj("BarBack", Vector3.zero, bar.transform));
+		hb.BarCentre = Add<PackedSprite>(Obj("BarCentre", Vector3.zero, bar.transform));
+	}
+
+	/// <summary>Air race: four checkpoint pylons round a circle of radius 8.5 left of the flight line, entered
+	/// at its east point 45 units ahead and flown anticlockwise, and two racers held beside the runway until "Go".</summary>
+	static void Level6(GameController gc)
+	{
+		gc.AirRaceMode = true;
+		Vector3 centre = new Vector3(-8.5f, 3.5f, 45f);
+		Vector3[] at = { new Vector3(8.5f, 0, 0), new Vector3(0, 0, 8.5f), new Vector3(-8.5f, 0, 0), new Vector3(0, 0, -8.5f) };
+		Transform[] cps = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject cp = Obj("Checkpoint" + i, centre + at[i]);
+			Levels.Box(cp, new Vector3(8f, 20f, 8f), true);
+			Add<Checkpoint>(cp).CheckpointNumber = i;
+			cps[i] = cp.transform;
+		}
+		GameObject[] racers = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			AircraftAiPilot p = Plane("Racer" + (i + 1), new Vector3(i == 0 ? -3f : 3f, 6f, 8f), null);
+			p.Hold = true;
+			p.State = AircraftAiPilot.states.Race;
+			p.UseDefinedWaypoints = true;
+			p.UserWaypoints = cps;
+			((AircraftAI)p.GetComponent(typeof(AircraftAI))).FlightMode = AircraftAI._aiFlightModes.Hold;
+			racers[i] = p.gameObject;
+		}
+		Level6 l = Add<Level6>(Obj("Level6", Vector3.zero));
+		l.Racers = racers;
+		l.PriMissionParents = new GameObject[0];
+		l.SecMissionParents = new GameObject[0];
+	}
+}

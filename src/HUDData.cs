@@ -76,6 +76,6 @@ public class HUDData : MonoBehaviour
 				Pod = (CameraPod)FindObjectOfType(typeof(CameraPod));
 			weapons = "Film " + (Pod ? Mathf.CeilToInt(Pod.Film) : 0);
 		}
-		Data.text = "Health " + Mathf.CeilToInt(player.Health * 100f) + "%\n" + weapons;
+		Data.text = "Health " + Mathf.Max(0, Mathf.CeilToInt(player.Health * 100f)) + "%\n" + weapons;
 	}
 }
