@@ -48,12 +48,12 @@ public static class Missions
 	static void Level4()
 	{
 		GameObject tanks = Obj("Tanks", Vector3.zero);
-		Tank(new Vector3(-4f, 0.5f, 45f), tanks.transform);
-		Tank(new Vector3(0, 0.5f, 52f), tanks.transform);
-		Tank(new Vector3(4f, 0.5f, 59f), tanks.transform);
+		Tank(new Vector3(0, 0.5f, 60f), tanks.transform);
+		Tank(new Vector3(-3f, 0.5f, 66f), tanks.transform);
+		Tank(new Vector3(3f, 0.5f, 72f), tanks.transform);
 		Level4 l = Add<Level4>(Obj("Level4", Vector3.zero));
 		l.PriMissionParents = new GameObject[] { tanks };
-		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-6f, 5f, 65f), new Vector3(6f, 6f, 75f)) };
+		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-4f, 3f, 78f), new Vector3(4f, 2.5f, 84f)) };
 	}
 
 	static void Tank(Vector3 pos, Transform parent)
@@ -72,22 +72,22 @@ public static class Missions
 		return cubes;
 	}
 
-	/// <summary>Dogfight: two fighters patrolling a zone to the right of the flight line, which attack while the
-	/// player is in it and until the player leaves the wider attack zone; cubes as the secondary objective; two
-	/// doors across the flight line, the near one opened by the red key the level holds, the far one needing green.</summary>
+	/// <summary>Dogfight: two fighters, each patrolling its own zone right of the flight line (15 to 45 across, 30 to 50
+	/// and 55 to 75 ahead); each attacks once the player enters its zone, until the player leaves the wider attack zone. Cubes left of the line
+	/// are the secondary objective. Two doors stand across the line further on: the near one opens with the red key
+	/// the level holds, the far one needs green.</summary>
 	static void Level5(GameController gc)
 	{
-		Zone patrol = MakeZone("PatrolZone", new Vector3(20f, 6f, 60f), new Vector3(50f, 30f, 50f));
-		Zone attack = MakeZone("AttackZone", new Vector3(20f, 10f, 50f), new Vector3(160f, 60f, 160f));
+		Zone attack = MakeZone("AttackZone", new Vector3(30f, 10f, 50f), new Vector3(120f, 60f, 120f));
 		GameObject enemies = Obj("Enemies", Vector3.zero);
-		Enemy(new Vector3(30f, 8f, 60f), enemies.transform, patrol, attack);
-		Enemy(new Vector3(10f, 8f, 70f), enemies.transform, patrol, attack);
+		Enemy(new Vector3(45f, 3.5f, 40f), enemies.transform, MakeZone("PatrolZone", new Vector3(30f, 3.5f, 40f), new Vector3(30f, 30f, 20f)), attack);
+		Enemy(new Vector3(45f, 5.5f, 65f), enemies.transform, MakeZone("PatrolZone", new Vector3(30f, 5.5f, 65f), new Vector3(30f, 30f, 20f)), attack);
 		Level5 l = Add<Level5>(Obj("Level5", Vector3.zero));
 		l.PriMissionParents = new GameObject[] { enemies };
-		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-12f, 5f, 60f), new Vector3(-12f, 7f, 75f)) };
+		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-6f, 3f, 45f), new Vector3(-6f, 3f, 85f)) };
 		gc.MyKeys = (int)GameController._Keys.Red;
-		Door("RedDoor", new Vector3(-2f, 2f, 45f), GameController._Keys.Red);
-		Door("GreenDoor", new Vector3(-2f, 2f, 70f), GameController._Keys.Green);
+		Door("RedDoor", new Vector3(-2f, 2f, 100f), GameController._Keys.Red);
+		Door("GreenDoor", new Vector3(-2f, 2f, 130f), GameController._Keys.Green);
 	}
 
 	static Zone MakeZone(string name, Vector3 pos, Vector3 size)
@@ -97,12 +97,12 @@ public static class Missions
 		return z;
 	}
 
-	/// <summary>A door 4 wide and 4 high hinged at its left edge: it swings 90 degrees about the hinge.</summary>
+	/// <summary>A door 4 wide and 4 high hinged at its left edge: it swings 90 degrees about the hinge. It is marked for a missile lock within 40 units.</summary>
 	static void Door(string name, Vector3 hinge, GameController._Keys key)
 	{
 		GameObject go = Obj(name, hinge);
-		go.layer = Levels.TargetLayer;
 		Levels.Box(go, new Vector3(4f, 4f, 1f)).center = new Vector3(2f, 0, 0);
+		Levels.Lockable(go, 40f);
 		DoorLock d = Add<DoorLock>(go);
 		d.DoorState = DoorLock._DoorStates.Closed;
 		d.DoorClosedY = 0;

@@ -69,12 +69,29 @@ public static class GameCenterBinding
 		Debug.Log("GameCenter: score " + score + " reported to " + leaderboardId);
 	}
 
-	/// <summary>Raises GameCenterManager.achievementsLoaded at once with every achievement reported so far.</summary>
+	/// <summary>Raises GameCenterManager.achievementsLoaded a second later, as a service answers, with every
+	/// achievement reported so far.</summary>
 	public static void getAchievements()
+	{
+		GameObject go = new GameObject("GameCenterAnswer");
+		((MonoBehaviour)go.AddComponent(typeof(GameCenterAnswer))).Invoke("Answer", 1f);
+	}
+
+	internal static void Answer()
 	{
 		List<GameCenterAchievement> list = new List<GameCenterAchievement>();
 		foreach (KeyValuePair<string, float> p in progress)
 			list.Add(new GameCenterAchievement { identifier = p.Key, percentComplete = p.Value, completed = p.Value >= 100f });
 		GameCenterManager.OnAchievementsLoaded(list);
+	}
+}
+
+/// <summary>Carries a pending answer of the service to a later frame.</summary>
+public class GameCenterAnswer : MonoBehaviour
+{
+	void Answer()
+	{
+		Destroy(gameObject);
+		GameCenterBinding.Answer();
 	}
 }

@@ -94,6 +94,7 @@ public class FrontEndTests
 		p.Do("tap Cheat1");
 		Assert.Equal(0f, tanks.Progress);
 		Interface.Calibration = Vector3.zero;
+		Interface.Mode = 0;
 		new Play(p.Prefs).Do("tap Options; tap Game");
 		Assert.Equal("Flight Mode : Expert", Play.Text("Mode"));
 		Assert.True(Interface.Calibration == new Vector3(0f, -1f, 0f));
@@ -215,7 +216,9 @@ public class FrontEndTests
 		Assert.Contains("GameCenter: show achievements", log);
 		Assert.Contains("GameCenter: show leaderboard", log);
 		GameCenterInterface.instance.GainAchievement("100planes.solronia", 0.5f);
-		Assert.Contains("achievementsLoaded", p.Do("open Achievements"));
+		p.Do("open Achievements; wait 0.5");
+		Assert.Contains("ALoading \"Contacting Game Center\"", p.Screen);
+		Assert.Contains("achievementsLoaded", p.Do("wait 0.2"));
 		Assert.Equal("OK..", Play.Text("ALoading"));
 		string s = p.Screen;
 		Assert.Equal(5, Count(s, "gui  MainText"));

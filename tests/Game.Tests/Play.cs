@@ -15,10 +15,15 @@ public sealed class Play
 	public readonly string Prefs;
 	readonly StringWriter log = new StringWriter();
 
+	static Play()
+	{
+		Directory.CreateDirectory(Dir);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Dir, true);
+	}
+
 	/// <summary>Starts the host (FrontEnd loaded, 1 s run) on a fresh prefs file, or on the one given.</summary>
 	public Play(string prefs = null, bool debug = false, int width = 480, int height = 320)
 	{
-		Directory.CreateDirectory(Dir);
 		Prefs = prefs ?? Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".txt");
 		Runner = new Runner(new RunnerOptions { Prefs = Prefs, Debug = debug, Width = width, Height = height, Output = log });
 	}
@@ -50,11 +55,5 @@ public sealed class Play
 	public static string Text(string name)
 	{
 		return Obj(name).guiText.text;
-	}
-
-	/// <summary>Steps frames for that long.</summary>
-	public void Wait(float seconds)
-	{
-		Runner.Wait(seconds);
 	}
 }
