@@ -72,16 +72,16 @@ public static class Missions
 		return cubes;
 	}
 
-	/// <summary>Dogfight: two fighters, each patrolling its own zone right of the flight line (15 to 45 across, 30 to 50
-	/// and 55 to 75 ahead); each attacks once the player enters its zone, until the player leaves the wider attack zone. Cubes left of the line
+	/// <summary>Dogfight: two fighters, each patrolling its own zone right of the flight line, 30 to 70 ahead (15 to 35
+	/// and 40 to 60 across); each attacks once the player enters its zone, until the player leaves the wider attack zone. Cubes left of the line
 	/// are the secondary objective. Two doors stand across the line further on: the near one opens with the red key
 	/// the level holds, the far one needs green.</summary>
 	static void Level5(GameController gc)
 	{
-		Zone attack = MakeZone("AttackZone", new Vector3(30f, 10f, 50f), new Vector3(120f, 60f, 120f));
+		Zone attack = MakeZone("AttackZone", new Vector3(35f, 10f, 50f), new Vector3(120f, 60f, 120f));
 		GameObject enemies = Obj("Enemies", Vector3.zero);
-		Enemy(new Vector3(45f, 3.5f, 40f), enemies.transform, MakeZone("PatrolZone", new Vector3(30f, 3.5f, 40f), new Vector3(30f, 30f, 20f)), attack);
-		Enemy(new Vector3(45f, 5.5f, 65f), enemies.transform, MakeZone("PatrolZone", new Vector3(30f, 5.5f, 65f), new Vector3(30f, 30f, 20f)), attack);
+		Enemy(new Vector3(35f, 3.5f, 50f), enemies.transform, MakeZone("PatrolZone", new Vector3(25f, 3.5f, 50f), new Vector3(20f, 30f, 40f)), attack);
+		Enemy(new Vector3(60f, 5.5f, 50f), enemies.transform, MakeZone("PatrolZone", new Vector3(50f, 5.5f, 50f), new Vector3(20f, 30f, 40f)), attack);
 		Level5 l = Add<Level5>(Obj("Level5", Vector3.zero));
 		l.PriMissionParents = new GameObject[] { enemies };
 		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-6f, 3f, 45f), new Vector3(-6f, 3f, 85f)) };
@@ -132,6 +132,7 @@ public static class Missions
 		p.AttackZone = attack;
 		p.Mission = AircraftAiPilot.aimission.Intercept;
 		p.State = AircraftAiPilot.states.Patrol;
+		((AircraftAI)p.GetComponent(typeof(AircraftAI))).Thrust = 0.7f;
 		Transform t = p.transform;
 		GameObject g = Obj("Gun", new Vector3(0, 0, 0.8f), t);
 		Add<TrailRenderer>(g);
@@ -148,13 +149,14 @@ public static class Missions
 		hb.BarCentre = Add<PackedSprite>(Obj("BarCentre", Vector3.zero, bar.transform));
 	}
 
-	/// <summary>Air race: four checkpoint pylons round a circle of radius 8.5 left of the flight line, entered
-	/// at its east point 45 units ahead and flown anticlockwise, and two racers held beside the runway until "Go".</summary>
+	/// <summary>Air race: four checkpoint pylons (8 wide, 20 high) round a circle of radius 11.5 left of the flight line,
+	/// entered at its east point 43 units ahead and flown anticlockwise, as a steady left turn at full thrust does; two
+	/// racers held above the runway until "Go" fly through the pylons' centres, 6 units up, over the player's height.</summary>
 	static void Level6(GameController gc)
 	{
 		gc.AirRaceMode = true;
-		Vector3 centre = new Vector3(-8.5f, 3.5f, 45f);
-		Vector3[] at = { new Vector3(8.5f, 0, 0), new Vector3(0, 0, 8.5f), new Vector3(-8.5f, 0, 0), new Vector3(0, 0, -8.5f) };
+		Vector3 centre = new Vector3(-11.5f, 6f, 43f);
+		Vector3[] at = { new Vector3(11.5f, 0, 0), new Vector3(0, 0, 11.5f), new Vector3(-11.5f, 0, 0), new Vector3(0, 0, -11.5f) };
 		Transform[] cps = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -166,7 +168,7 @@ public static class Missions
 		GameObject[] racers = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			AircraftAiPilot p = Plane("Racer" + (i + 1), new Vector3(i == 0 ? -3f : 3f, 6f, 8f), null);
+			AircraftAiPilot p = Plane("Racer" + (i + 1), new Vector3(i == 0 ? -3f : 3f, 6f, 28f), null);
 			p.Hold = true;
 			p.State = AircraftAiPilot.states.Race;
 			p.UseDefinedWaypoints = true;

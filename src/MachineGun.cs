@@ -42,7 +42,7 @@ public class MachineGun : MonoBehaviour
     {
         // Each frame the trigger is held uses one round and counts one shot, so the firing rate
         // follows the frame rate.
-        if (GCinterface.PlayerButtons[1] || (Input.GetKey(KeyCode.LeftShift) && PlayerAircraft.Cannon > 0))
+        if ((GCinterface.PlayerButtons[1] || Input.GetKey(KeyCode.LeftShift)) && PlayerAircraft.Cannon > 0)
         {
             PlayerAircraft.Cannon--;
             Interface.instance.Stats.CannonFired++;
