@@ -114,6 +114,7 @@ public static class Levels
 	static Aircraft MakeAircraft(string name)
 	{
 		GameObject go = EngineHost.CreatePrefab(name);
+		go.layer = LayerMask.NameToLayer("Player");
 		Aircraft a = Add<Aircraft>(go);
 		a.State = global::Aircraft._AirplaneStaes.Landeded;
 		CharacterController cc = Add<CharacterController>(go);

@@ -30,7 +30,8 @@ public static class Missions
 			for (int col = -2; col <= 2; col++)
 			{
 				bool primary = row % 2 == 0;
-				GameObject t = Obj(primary ? "PhotoTarget" : "PhotoTarget2", new Vector3(col * 2f, 0, 45f + row * 3f), (primary ? pri : sec).transform);
+				Vector3 pos = new Vector3(col * 2f, 0, 45f + row * 3f);
+				GameObject t = Obj(primary ? "PhotoTarget" : "PhotoTarget2", pos, (primary ? pri : sec).transform);
 				t.layer = primary ? priLayer : secLayer;
 				Levels.Box(t, new Vector3(2f, 0.2f, 2f));
 			}
@@ -72,16 +73,18 @@ public static class Missions
 		return cubes;
 	}
 
-	/// <summary>Dogfight: two fighters, each patrolling its own zone right of the flight line, 30 to 70 ahead (15 to 35
-	/// and 40 to 60 across); each attacks once the player enters its zone, until the player leaves the wider attack zone. Cubes left of the line
-	/// are the secondary objective. Two doors stand across the line further on: the near one opens with the red key
-	/// the level holds, the far one needs green.</summary>
+	/// <summary>Dogfight: two fighters, each patrolling its own zone right of the flight line 30 to 70 ahead (15 to 35
+	/// and 40 to 60 across), attacking once the player enters it until the player leaves the wide attack zone. Cubes
+	/// left of the line are the secondary objective. Two doors stand across the line further on: the near one opens
+	/// with the red key the level holds, the far one needs green.</summary>
 	static void Level5(GameController gc)
 	{
+		// The fighters' guns hit only the player's layer (see Levels.MakeAircraft).
+		int player = LayerMask.NameToLayer("Player");
 		Zone attack = MakeZone("AttackZone", new Vector3(35f, 10f, 50f), new Vector3(120f, 60f, 120f));
 		GameObject enemies = Obj("Enemies", Vector3.zero);
-		Enemy(new Vector3(35f, 3.5f, 50f), enemies.transform, MakeZone("PatrolZone", new Vector3(25f, 3.5f, 50f), new Vector3(20f, 30f, 40f)), attack);
-		Enemy(new Vector3(60f, 5.5f, 50f), enemies.transform, MakeZone("PatrolZone", new Vector3(50f, 5.5f, 50f), new Vector3(20f, 30f, 40f)), attack);
+		Enemy(new Vector3(25f, 3.5f, 50f), enemies.transform, attack, player);
+		Enemy(new Vector3(50f, 5.5f, 50f), enemies.transform, attack, player);
 		Level5 l = Add<Level5>(Obj("Level5", Vector3.zero));
 		l.PriMissionParents = new GameObject[] { enemies };
 		l.SecMissionParents = new GameObject[] { Cubes(new Vector3(-6f, 3f, 45f), new Vector3(-6f, 3f, 85f)) };
@@ -97,7 +100,8 @@ public static class Missions
 		return z;
 	}
 
-	/// <summary>A door 4 wide and 4 high hinged at its left edge: it swings 90 degrees about the hinge. It is marked for a missile lock within 40 units.</summary>
+	/// <summary>A door 4 wide and 4 high hinged at its left edge, swinging 90 degrees about the hinge; marked for a
+	/// missile lock within 40 units.</summary>
 	static void Door(string name, Vector3 hinge, GameController._Keys key)
 	{
 		GameObject go = Obj(name, hinge);
@@ -125,10 +129,12 @@ public static class Missions
 		return Add<AircraftAiPilot>(go);
 	}
 
-	static void Enemy(Vector3 pos, Transform parent, Zone patrol, Zone attack)
+	/// <summary>A fighter starting at the east edge of its own patrol zone (20 by 40, centred there), with its gun (a
+	/// tracer swept between two points ahead) and its health bar.</summary>
+	static void Enemy(Vector3 zone, Transform parent, Zone attack, int playerLayer)
 	{
-		AircraftAiPilot p = Plane("Enemy", pos, parent);
-		p.PatrolZone = patrol;
+		AircraftAiPilot p = Plane("Enemy", zone + new Vector3(10f, 0, 0), parent);
+		p.PatrolZone = MakeZone("PatrolZone", zone, new Vector3(20f, 30f, 40f));
 		p.AttackZone = attack;
 		p.Mission = AircraftAiPilot.aimission.Intercept;
 		p.State = AircraftAiPilot.states.Patrol;
@@ -141,7 +147,8 @@ public static class Missions
 		gun.StartPosition = Obj("GunStart", new Vector3(0, 0, 0.8f), t).transform;
 		gun.EndPosition = Obj("GunEnd", new Vector3(0, 0, 10f), t).transform;
 		gun.Aircraft = p;
-		gun.raymask = 1 << 0;
+		gun.raymask = 1 << playerLayer;
+		gun.ShellPower = 0.01f;
 		GameObject bar = Obj("HealthBar", new Vector3(0, 1f, 0), t);
 		PlaneHealthBar hb = Add<PlaneHealthBar>(bar);
 		hb.plane = (AircraftAI)p.GetComponent(typeof(AircraftAI));
@@ -151,12 +158,13 @@ public static class Missions
 
 	/// <summary>Air race: four checkpoint pylons (8 wide, 20 high) round a circle of radius 11.5 left of the flight line,
 	/// entered at its east point 43 units ahead and flown anticlockwise, as a steady left turn at full thrust does; two
-	/// racers held above the runway until "Go" fly through the pylons' centres, 6 units up, over the player's height.</summary>
+	/// racers held above the runway until "Go" fly through the pylons' centres, 6 up, above the player's height.</summary>
 	static void Level6(GameController gc)
 	{
 		gc.AirRaceMode = true;
 		Vector3 centre = new Vector3(-11.5f, 6f, 43f);
-		Vector3[] at = { new Vector3(11.5f, 0, 0), new Vector3(0, 0, 11.5f), new Vector3(-11.5f, 0, 0), new Vector3(0, 0, -11.5f) };
+		const float r = 11.5f;
+		Vector3[] at = { new Vector3(r, 0, 0), new Vector3(0, 0, r), new Vector3(-r, 0, 0), new Vector3(0, 0, -r) };
 		Transform[] cps = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
