@@ -41,10 +41,11 @@ public class SwitchTarget : MonoBehaviour
     }
     public void CannonHit(float ShellPower)
     {
-        // Each cannon hit removes a fixed 0.2 whatever the ShellPower, so five hits are needed.
+        // Each cannon hit removes a fixed 0.2 whatever the ShellPower, so five hits are needed
+        // (five float steps of 0.2 leave a trace above zero, hence the half-step test).
         Energy -= 0.2f;
 
-        if (Energy <= 0.0f)
+        if (Energy < 0.1f)
         {
             SendIt();
             Energy = 1.0f;

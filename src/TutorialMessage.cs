@@ -46,10 +46,11 @@ public class TutorialMessage : MonoBehaviour {
 		Position = 0;
 		Message = _Message;
 
+		// Cleared before the typing starts, so the tap that ended the last message does not skip this one.
+		Skip = false;
 		// Started by name so that StopCoroutine("Cursor") can stop it.
 		StartCoroutine("MessageDisplay");
 		StartCoroutine("Cursor");
-		Skip = false;
 
 		TextRen.enabled = true;
 		Messenger<bool>.Broadcast("PauseButtonEnable", false);

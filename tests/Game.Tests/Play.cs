@@ -25,6 +25,9 @@ public sealed class Play
 	public Play(string prefs = null, bool debug = false, int width = 480, int height = 320)
 	{
 		Prefs = prefs ?? Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".txt");
+		// The game's statics outlive a session in one process; a launch starts them afresh.
+		Interface.Stars = Interface.MissionNumber = Interface.AircraftNumberIndex = TargetUpdater.FrameNumber = CubeTarget.CubesDestroyed = 0;
+		Interface.CampaignMode = AchievementPopup.Latch = false;
 		Runner = new Runner(new RunnerOptions { Prefs = Prefs, Debug = debug, Width = width, Height = height, Output = log });
 	}
 
