@@ -49,11 +49,6 @@ public class GameController : MonoBehaviour
 	{
 		instance = this;
 
-		if (MissileControl == null)
-			MissileControl = (MissileController)GetComponent(typeof(MissileController));
-		if (BangControl == null)
-			BangControl = (BangController)GetComponent(typeof(BangController));
-
 		Aircraft prefab = Interface.instance.Aircraft.VehicleData[Interface.AircraftNumberIndex].GamePrefab;
 		PlayerAircraft = (Aircraft)Instantiate(prefab, SpawnPoint.position, SpawnPoint.rotation);
 	}
