@@ -78,6 +78,7 @@ public static class FrontEnd
 		MakeScreen<GameOptions>(all, FEControl.Screens.GameOptions);
 		MakeScreen<Campaign>(all, FEControl.Screens.Campaign);
 		MakeScreen<CampaignMap>(all, FEControl.Screens.CampaignMap);
+		MakeScreen<Store>(all, FEControl.Screens.Store);
 		MakeScreen<StoreInfo>(all, FEControl.Screens.StoreInfo).NumItems = 2;
 		MakeScreen<FEStats>(all, FEControl.Screens.Stats);
 		MakeScreen<GameCenter>(all, FEControl.Screens.GameCenter);

@@ -190,7 +190,7 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void F12_StoreItemShowsItem0_BuyIsAnsweredUnpaid_UpgradeStaysLocked_TapsWorkAgain()
+	public void F12_StoreItemShowsItem0_BuyIsAnsweredUnpaid_UpgradeStaysLocked_TapsWorkAgain_StoreListOpensItAndBackReturns()
 	{
 		Play p = new Play(debug: true);
 		p.Do("tap 240 160; open StoreInfo");
@@ -205,6 +205,12 @@ public class FrontEndTests
 		Assert.False(PlayerPrefs.HasKey("UpgradePack"));
 		Assert.True(Interface.instance.Aircraft.VehicleData[10].Locked);
 		Assert.DoesNotContain("purchased", p.Screen);
+		p.Do("tap Back");
+		Assert.Equal("Upgrade Pack", Play.Text("StoreItem0"));
+		p.Do("tap StoreItem0");
+		Assert.Equal("Upgrade Pack", Play.Text("Name"));
+		p.Do("tap Back; tap stback");
+		Assert.Contains("gui  Quick \"Start\"", p.Screen);
 	}
 
 	[Fact]
