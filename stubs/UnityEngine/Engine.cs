@@ -51,7 +51,6 @@ namespace UnityEngine
 			foreach (Component c in list)
 			{
 				if (c.gameObject.isPrefab) continue;
-				if (c is MonoBehaviour mb) behaviours.Add(mb);
 				if (building) pendingWake.Add(c);
 			}
 			if (!building) foreach (Component c in list) Wake(c);
@@ -62,6 +61,8 @@ namespace UnityEngine
 			if (c.awoken || c.destroyed || c.gameObject.isPrefab || !c.gameObject.isActive) return;
 			c.awoken = true;
 			if (!(c is MonoBehaviour mb)) return;
+			// Start is queued in the order behaviours are awoken, as in Unity.
+			behaviours.Add(mb);
 			Call(c, "Awake", null);
 			if (!c.destroyed && mb.enabled && c.gameObject.isActive) Call(c, "OnEnable", null);
 		}

@@ -116,12 +116,13 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G9_RacersHeldUntilGo_PositionsReRankedAtCheckpoints_WinGivesFiveStarsAndTheDebriefing()
+	public void G9_PlayerAndRacersHeldUntilGo_PositionsReRankedAtCheckpoints_WinGivesFiveStarsAndTheDebriefing()
 	{
-		Play p = Mission(6, "wait 4");
+		Play p = Mission(6, "wait 3.5; key Space; wait 0.5");
 		LapController[] laps = ((Level6)Object.FindObjectOfType(typeof(Level6))).RacersLapController;
 		AircraftAiPilot[] racers = All<AircraftAiPilot>();
 		Assert.Equal("1", Play.Text("HudMessage"));
+		Assert.Equal(Aircraft._AirplaneStaes.Landeded, Player.State);
 		Assert.True(racers.All(r => r.Hold && r.transform.position.z == 28f));
 		p.Do("wait 0.6");
 		Assert.Equal("Go", Play.Text("HudMessage"));
