@@ -48,12 +48,8 @@ namespace UnityEngine
 		// ---- waking and activation ----
 		internal static void WakeAll(List<Component> list)
 		{
-			foreach (Component c in list)
-			{
-				if (c.gameObject.isPrefab) continue;
-				if (building) pendingWake.Add(c);
-			}
-			if (!building) foreach (Component c in list) Wake(c);
+			if (building) pendingWake.AddRange(list);
+			else foreach (Component c in list) Wake(c);
 		}
 
 		static void Wake(Component c)
