@@ -53,9 +53,10 @@ public class CameraController : MonoBehaviour {
         GC.OrbitCamCollider.gameObject.active = true;
     }
     public void SwitchCamera(){
-        // Cycles Follow, Cockpit, PauseOrbit, then back to Follow; MAX only marks the count.
+        // Cycles Follow and Cockpit; PauseOrbit is the orbit that pause runs, and left on in play
+        // it would hold the camera still.
         int val = ((int)Mode) + 1;
-        if(val >= (int)CameraModes.MAX){
+        if(val >= (int)CameraModes.PauseOrbit){
             val = 0;
         }
         Mode = (CameraModes)val;

@@ -12,9 +12,9 @@ public class CameraFacingBillboard : MonoBehaviour {
 
     void Update() {
         
-		 // Looking along the camera's back vector with the camera's up keeps the sprite parallel
-		 // to the screen instead of turning toward the camera position.
-		 MyTransform.LookAt(MyTransform.position + m_Camera.rotation * Vector3.back,
+		 // Looking along the camera's forward vector with the camera's up keeps the sprite parallel
+		 // to the screen, its face to the camera, instead of turning toward the camera position.
+		 MyTransform.LookAt(MyTransform.position + m_Camera.rotation * Vector3.forward,
               m_Camera.rotation * Vector3.up);
 
     }

@@ -457,6 +457,8 @@ void Stop()
                 {
                     StopCoroutine("Calibrate");
                     Calbrating = false;
+                    GC.SetText("Cal", "Calibrate");
+                    GC.SetText("CalB", "Calibrate");
                 }
                
                 break;
@@ -470,6 +472,8 @@ void Stop()
                 {
                     StopCoroutine("Calibrate");
                     Calbrating = false;
+                    GC.SetText("Cal", "Calibrate");
+                    GC.SetText("CalB", "Calibrate");
                 }
 
                 break;

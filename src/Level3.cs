@@ -54,6 +54,8 @@ public class Level3 : MonoBehaviour
     void OnDisable()
     {
         Messenger.RemoveListener("TutorialMessageDone", TutorialMessageDone);
+        Messenger.RemoveListener("PrimaryDone", PrimaryDone);
+        Messenger.RemoveListener("SecondaryDone", SecondaryDone);
     }
 
 

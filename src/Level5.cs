@@ -105,6 +105,8 @@ public class Level5 : MonoBehaviour
         while (!CheckMissionObjectives(PriMissionParents))
             yield return new WaitForSeconds(0.1f);
 
+        // Cleared here too: dismissing the secondary's message meanwhile has set it.
+        MessageDone = false;
         Messenger.Broadcast("PlayerPause");
         Messenger<string>.Broadcast("TutorialMessage", GameController.instance.GetResourceText("M05_02"));
         while (!MessageDone)

@@ -67,9 +67,7 @@ public class Missile : MonoBehaviour
 
     void Explode()
     {
-        MissileSFX.enabled = false;
         Die();
-        Glow.Hide(true);
         GameController.instance.BangControl.MissileExplosion(MyTransform.position);
     }
 
@@ -79,6 +77,8 @@ public class Missile : MonoBehaviour
         State = MissileStates.Disabled;
         MyRenderer.enabled = false;
         SmokeEmitter.enabled = false;
+        MissileSFX.enabled = false;
+        Glow.Hide(true);
         Life = 0;
         // Every death, including a timeout, hits everything within MissileKillZoneRadius.
         KillZone(MyTransform.position, MissileKillZoneRadius, ExplosionLayers);
@@ -153,7 +153,8 @@ public class Missile : MonoBehaviour
         }
 
         DistanceToTarget = Vector3.Distance(Mpos, Targetpos);
-        if (DistanceToTarget < MissileExplodeDist)
+        // A missile that exploded on a collision this frame is already disabled.
+        if (State == MissileStates.Active && DistanceToTarget < MissileExplodeDist)
         {
             if (Debug.isDebugBuild)
                 Debug.Log("Player Missile Hit Target");

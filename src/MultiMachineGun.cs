@@ -40,7 +40,7 @@ public class MultiMachineGun : MonoBehaviour {
 	void Update ()
 	{
 	    //detect fire
-        if (GCinterface.PlayerButtons[1] || (Input.GetKey(KeyCode.LeftShift) && PlayerAircraft.Cannon > 0))
+        if ((GCinterface.PlayerButtons[1] || Input.GetKey(KeyCode.LeftShift)) && PlayerAircraft.Cannon > 0)
         {
             //fire
             foreach(MachineGunFirePoint CurrentGun in Guns)

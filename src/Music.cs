@@ -88,6 +88,7 @@ public class Music : MonoBehaviour {
         {
             //fade down until complete, then start new track
             WantTrack = Track;
+            FadeUpTime = _FadeUpTime;
             iTween.AudioTo(gameObject, 0.0f, 1.0f, 4.0f);
             Invoke("FadeUpMusic", 4.1f);
         }
@@ -113,9 +114,12 @@ public class Music : MonoBehaviour {
 
     IEnumerator WaitForTrack()
     {
-        // Restarts the clip once after its length; this coroutine does not run again after that.
-        yield return new WaitForSeconds(MusicSource.clip.length);
-        MusicSource.Play();
+        // Restarts the clip after each play of its length, until another track stops this.
+        while (true)
+        {
+            yield return new WaitForSeconds(MusicSource.clip.length);
+            MusicSource.Play();
+        }
     }
 
     void pause()

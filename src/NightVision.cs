@@ -11,8 +11,10 @@ public class NightVision : MonoBehaviour {
 		DefaultShader = gameObject.renderer.material.shader;
 		NewShader = Shader.Find("Mobile/Vertex Colored");
 		MyMaterial = gameObject.renderer.material;
-		// Subscribed once in Start, but OnDisable removes both, so re-enabling leaves the object
-		// deaf to these messages.
+	}
+	
+	// Subscribed on each enable, as OnDisable removes both.
+	void OnEnable(){
 		Messenger.AddListener("NVOnPreRender", NVOnPreRender);
 		Messenger.AddListener("NVOnPostRender", NVOnPostRender);
 	}

@@ -184,6 +184,7 @@ public class Options : MonoBehaviour
 	/// </summary>
 	void Stop()
 	{
+		GC.Exit("Title");
 		GC.Exit("Audio");
 		GC.Exit("AudioB");
 		GC.Exit("Back");

@@ -249,14 +249,14 @@ public class Pause : MonoBehaviour {
 	private void QuitOff()
 	{
 		GCinterface.AudioControl.PlayBeep3();
-		GC.Exit("quit");
+		GC.Exit("quit1");
 		GC.Exit("yes");
 		GC.Exit("no");								
 	}
 
 	/// <summary>
-	/// The pause items are exited before "quit" is recreated under the same name as the
-	/// confirmation title, so later exits of "quit" clear this title too.
+	/// The pause items are exited and the confirmation title takes its own name, "quit1", so a tap
+	/// on the title does not open the confirmation again.
 	/// </summary>
 	private void QuitOn()
 	{
@@ -269,7 +269,7 @@ public class Pause : MonoBehaviour {
 		string objName;
 		float offset = 0.2f;
 		float x = 0.0f;
-		objName = "quit";
+		objName = "quit1";
 		GC.CreateNew(objName);
 		GC.Activate(objName, true);
 		GC.ImageActive(objName, true);
@@ -335,13 +335,13 @@ public class Pause : MonoBehaviour {
 	private void RestartOff()
 	{
 		GCinterface.AudioControl.PlayBeep3();
-		GC.Exit("restart");
+		GC.Exit("restart1");
 		GC.Exit("ryes");
 		GC.Exit("rno");								
 	}
 
 	/// <summary>
-	/// Mirrors QuitOn, reusing the name "restart" for the confirmation title.
+	/// Mirrors QuitOn, naming the confirmation title "restart1".
 	/// </summary>
 	private void RestartOn()
 	{
@@ -354,7 +354,7 @@ public class Pause : MonoBehaviour {
 		string objName;
 		float offset = 0.2f;
 		float x = 0.0f;
-		objName = "restart";
+		objName = "restart1";
 		GC.CreateNew(objName);
 		GC.Activate(objName, true);
 		GC.ImageActive(objName, true);

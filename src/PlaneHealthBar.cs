@@ -29,7 +29,7 @@ public class PlaneHealthBar : MonoBehaviour
         // Shifts the bar left by half the missing width so its left edge stays fixed. At 0.5
         // health with width 196, the offset is -49.
         BarCentre.SetOffset(new Vector3(-(CenterWidth / 2) * (1 - healthFactor), 0, 0));
-        BarCentre.SetColor((Color.Lerp(Color.red, Color.red, healthFactor * 2)));
+        BarCentre.SetColor((Color.Lerp(Color.red, Color.green, healthFactor * 2)));
 
         if (healthFactor < 0.2f)
             BarBack.DoAnim(1);

@@ -71,6 +71,9 @@ public class Runway : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        // Only the player's own collider counts; other aircraft and missiles pass through.
+        if (other.gameObject != GC.PlayerAircraft.gameObject)
+            return;
         GC.PlayerAircraft.OnRunWay = true;
 
         // Resetting the accumulators makes each visit start from a full interval.
@@ -85,6 +88,8 @@ public class Runway : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
+        if (other.gameObject != GC.PlayerAircraft.gameObject)
+            return;
         GC.PlayerAircraft.OnRunWay = false;
 
         Reloading = false;

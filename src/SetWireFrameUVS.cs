@@ -12,7 +12,8 @@ public class SetWireFrameUVS : MonoBehaviour
         Mesh m = GetComponent<MeshFilter>().mesh;
         int[] triangles = m.triangles;
         Vector3[] vertices = m.vertices;
-        Vector2[] uvs = m.uv;
+        // Sized by the vertices, so a mesh without UVs gets its uv1 too.
+        Vector2[] uvs = new Vector2[vertices.Length];
 
         int i = 0;
 

@@ -79,6 +79,8 @@ public class TargetController : MonoBehaviour
 		}
 
 		Destroy(TargetList[_Index].Tar.gameObject);
+		if(TargetList[_Index].Visible)
+			NumVisible--;
 		TargetList.RemoveAt(_Index);
 
 		if(Debug.isDebugBuild)
@@ -117,9 +119,10 @@ public class TargetController : MonoBehaviour
 	{
 		TargetPrefabStatic = TargetPrefab;
 		// Awake resets the static list and count, so every target registered before this point is
-		// forgotten.
+		// forgotten; the updaters' check slots start again from 0 with them.
 		TargetList = new List<_TargetData>(100);
 		NumVisible = 0;
+		TargetUpdater.FrameNumber = 0;
 	}
 
 	// Use this for initialization
@@ -136,6 +139,9 @@ public class TargetController : MonoBehaviour
 		if(GameController.instance.DisableTargetSystem)
 		{
 			TargetList[_Index].Tar.gameObject.active = false;
+			if(TargetList[_Index].Visible)
+				NumVisible--;
+			TargetList[_Index].Visible = false;
 			return;
 		}
 		
@@ -189,7 +195,7 @@ public class TargetController : MonoBehaviour
 				CurrentLockTime += Time.deltaTime;
 
 				// The lock is set only after the same GUID stays nearest for over one second.
-				// Picking another GUID restarts the timer.
+				// Picking another GUID, or none, restarts the timer.
 				if(CurrentLockTime > 1.0f)
 				{
 					GameControl.CurrentMissileLock = TargetList[ArrayCounter].TargetTransform;
@@ -202,6 +208,11 @@ public class TargetController : MonoBehaviour
 				LockingOnGUID = TargetIndex;
 				CurrentLockTime = 0.0f;
 			}
+		}
+		else
+		{
+			// With no target under the aim the timing starts again on the next one.
+			CurrentLockTime = 0.0f;
 		}
 	}
 }

@@ -106,6 +106,8 @@ public class TargetUpdater : MonoBehaviour
 		{
 			TargetController.DeleteTarget(MyTargetID);
 			active = false;
+			// The entry is gone, so a re-enable registers a hidden one to be shown again.
+			Visible = false;
 		}
 	}
 

@@ -22,11 +22,15 @@ public class TubWater : MonoBehaviour {
 		MyTransform = gameObject.transform;
 		HighWater = false;
 
-		Messenger.AddListener("TapHit", TapHit);
-
 		Splash.emit = false;
 		Bubbles.emit = false;
 		Tap.active = false; 
+	}
+
+	// Added on each enable, as OnDisable removes it.
+	void OnEnable()
+	{
+		Messenger.AddListener("TapHit", TapHit);
 	}
 
 	void OnDisable()

@@ -44,8 +44,9 @@ public class FrontEndTests
 	public void F3_OptionsOpensAudioGameAndStats_BackReturnsToMainMenu()
 	{
 		Play p = new Play();
-		p.Do("tap 240 160; tap Options; tap Audio");
+		p.Do("tap 240 160; tap Options; tap Audio; wait 1");
 		Assert.Contains("gui  Music \"Music 0%", p.Screen);
+		Assert.DoesNotContain("gui  Title", p.Screen);
 		p.Do("tap Back; tap Game");
 		Assert.Contains("gui  Control \"Control: ", p.Screen);
 		p.Do("tap Back; tap Stats");
@@ -55,9 +56,12 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void F4_AudioVolumesStepBy10_WrapAfter100_AreRestoredOnNextStart()
+	public void F4_AudioVolumesStepBy10_WrapAfter100_AreRestoredOnNextStart_TheTrackLoops()
 	{
 		Play p = new Play();
+		Music music = (Music)UnityEngine.Object.FindObjectOfType(typeof(Music));
+		p.Do("wait 7");
+		Assert.True(music.MusicSource.isPlaying);
 		p.Do("tap 240 160; tap Options; tap Audio; tap Music; tap Music");
 		Assert.Contains("gui  Music \"Music 20% \"", p.Screen);
 		p.Do("tap Effects");

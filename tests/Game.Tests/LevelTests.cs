@@ -131,15 +131,19 @@ public class LevelTests
 		GameController old = GameController.instance;
 		p.Do("tap button; tap restart; tap rno");
 		Assert.Contains("resume \"Resume\"", p.Screen);
-		p.Do("tap restart");
-		Assert.Contains("restart \"Restart?\"", p.Screen);
+		p.Do("tap restart; wait 1");
+		Assert.Contains("restart1 \"Restart?\"", p.Screen);
+		Func<string[]> confirm = () => p.Screen.Split('\n').Where(l => l.Contains(" restart1 ") || l.Contains(" ryes ")).ToArray();
+		string[] shown = confirm();
+		p.Do("tap restart1");
+		Assert.Equal(shown, confirm());
 		p.Do("tap ryes; wait 2");
 		Assert.True(old == null);
 		Assert.Equal("0_Level1", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(Aircraft._AirplaneStaes.Landeded, Player.State);
 		p.Do("tap button; tap quit");
-		Assert.Contains("quit \"Quit Game?\"", p.Screen);
+		Assert.Contains("quit1 \"Quit Game?\"", p.Screen);
 		p.Do("tap yes; wait 2");
 		Assert.Equal("FrontEnd", Application.loadedLevelName);
 	}
@@ -173,7 +177,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G12_CameraButtonCyclesFollowCockpitPauseOrbit_ChoiceSaved_PauseOrbits()
+	public void G12_CameraButtonCyclesFollowAndCockpit_ChoiceSaved_PauseOrbits_ResumeFollows()
 	{
 		Play p = Level1("key Space; wait 2");
 		CameraController cam = (CameraController)Camera.main.GetComponent(typeof(CameraController));
@@ -183,17 +187,16 @@ public class LevelTests
 		Assert.True(cam.transform.position == Player.CockpitCam.position);
 		Assert.Equal(1, PlayerPrefs.GetInt("UserCamera"));
 		p.Do("tap camera");
-		Assert.Equal(CameraController.CameraModes.PauseOrbit, cam.Mode);
-		Assert.Equal(2, PlayerPrefs.GetInt("UserCamera"));
+		Assert.Equal(CameraController.CameraModes.Follow, cam.Mode);
+		Assert.Equal(0, PlayerPrefs.GetInt("UserCamera"));
 		p.Do("tap button");
 		Vector3 at = cam.transform.position, plane = Player.transform.position;
 		p.Do("wait 1");
 		Assert.True((cam.transform.position - at).magnitude > 0.1f);
 		Assert.True(plane == Player.transform.position);
 		Assert.True(Vector3.Dot(cam.transform.forward, (plane - cam.transform.position).normalized) > 0.99f);
-		p.Do("tap resume; tap camera; wait 1");
+		p.Do("tap resume; wait 1");
 		Assert.Equal(CameraController.CameraModes.Follow, cam.Mode);
-		Assert.Equal(0, PlayerPrefs.GetInt("UserCamera"));
 		Assert.True((cam.transform.position - Player.FollowCamera.position).magnitude < 1f);
 	}
 
@@ -305,6 +308,14 @@ public class LevelTests
 		Assert.InRange(a.Cannon, 74, 75);
 		Assert.Equal(1, a.Missiles);
 		Assert.Equal(0.65f, a.Health, 2);
+		GameObject other = new GameObject("OtherPlane");
+		other.transform.position = a.transform.position;
+		other.AddComponent(typeof(CharacterController));
+		p.Do("wait 0.1");
+		other.transform.position = new Vector3(0, 50f, 0);
+		p.Do("wait 0.5");
+		Assert.True(a.OnRunWay);
+		Assert.InRange(a.Cannon, 104, 105);
 		p.Do("wait 10");
 		Assert.Equal(new[] { 500, 10 }, new[] { a.Cannon, a.Missiles });
 		Assert.Equal(1f, a.Health);
@@ -331,11 +342,53 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Cannon_TheButtonStopsAtZeroRounds()
+	public void Cannon_TheButtonStopsAtZeroRounds_OnTheMultiBarrelGunToo()
 	{
 		Play p = Level1("hold thrust 11");
 		Player.Cannon = 3;
 		p.Do("hold cannon 1");
 		Assert.Equal(0, Player.Cannon);
+		((MachineGun)Player.gameObject.GetComponentInChildren(typeof(MachineGun))).enabled = false;
+		GameObject go = new GameObject("MultiGun");
+		go.AddComponent(typeof(AudioSource));
+		MultiMachineGun multi = (MultiMachineGun)go.AddComponent(typeof(MultiMachineGun));
+		multi.Guns = new MachineGunFirePoint[0];
+		multi.StartPosition = go.transform;
+		multi.TargetSprite = (PackedSprite)go.AddComponent(typeof(PackedSprite));
+		multi.PlayerAircraft = Player;
+		Player.Cannon = 3;
+		p.Do("hold cannon 1");
+		Assert.Equal(0, Player.Cannon);
+	}
+
+	[Fact]
+	public void Targets_AReEnabledTargetIsMarkedAgain_AReloadStartsTheCheckSlotsAfresh()
+	{
+		Play p = new Play();
+		p.Do("load 0_Level1; wait 0.1; load 0_Level1; wait 0.1");
+		Assert.Equal(All<TargetUpdater>().Length, TargetUpdater.FrameNumber);
+		for (int i = 0; i < 300 && All<Target>().Length == 0; i++)
+			EngineHost.Step();
+		GameObject cube = All<Target>()[0].target.gameObject;
+		cube.active = false;
+		p.Do("wait 0.2");
+		Assert.DoesNotContain(All<Target>(), t => t.target == cube.transform);
+		cube.active = true;
+		p.Do("wait 0.5");
+		Assert.Contains(All<Target>(), t => t.target == cube.transform);
+	}
+
+	[Fact]
+	public void Missile_ThatTimesOutIsHiddenAndSilenced()
+	{
+		Play p = Level1();
+		GameObject pod = new GameObject("HighPod");
+		pod.transform.position = new Vector3(0, 300f, 0);
+		GameController.instance.MissileControl.StartMissile(pod.transform, null, Vector3.zero);
+		Missile m = All<Missile>().First(x => x.State == Missile.MissileStates.Active);
+		Assert.True(m.MissileSFX.enabled && !m.Glow.hidden);
+		p.Do("wait 9");
+		Assert.Equal(Missile.MissileStates.Disabled, m.State);
+		Assert.True(!m.MissileSFX.enabled && m.Glow.hidden);
 	}
 }

@@ -91,7 +91,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G8_Mission4ByPlayEarnsTheAccuracyStar_Mission5ByKeysPAndSDoesNot_MessagesTyped_Debriefing()
+	public void G8_Mission4ByPlayEarnsTheAccuracyStar_Mission5ByKeysSAndPDoesNot_PrimaryMessageHeldAfterTheSecondary_Debriefing()
 	{
 		Play p = Mission(4, TakeOff + "wait 2; key Space; wait 5; key Space; wait 5; key Space; wait 4");
 		Shows("M04_02");
@@ -104,15 +104,26 @@ public class MissionTests
 		Assert.Equal(5, Interface.instance.Levels.MissionData[3].Stars);
 		Assert.Equal("Well done Pilot!\n\nTotal Score 600\n\nYour Mission Rating\n", Play.Text("Debriefing"));
 
+		// The secondary first: its dismissed message does not let the primary's pass unread, and a
+		// tap in play before it does not skip its typing.
 		p = Start(5);
-		p.Do("load 0_Level5; wait 12; key P; wait 1");
+		p.Do("load 0_Level5; wait 13; key S; wait 1");
+		Assert.Equal(2, Interface.Stars);
+		Shows("M05_03");
+		p.Do("wait 9; tap 240 160; key P; wait 1");
 		Assert.InRange(Message.TrimEnd('_').Length, 10, Res("M05_02").Length - 20);
 		Shows("M05_02");
-		p.Do("wait 9; key S; wait 1");
-		Assert.Equal(2, Interface.Stars);
-		p.Do("wait 5");
+		p.Do("wait 6");
+		Shows("M05_02");
+		Assert.Equal(0, Interface.instance.Levels.MissionData[4].Stars);
+		p.Do("wait 9");
 		Assert.Equal(4, Interface.instance.Levels.MissionData[4].Stars);
 		Assert.StartsWith("Well done Pilot!", Play.Text("Debriefing"));
+
+		p = Start(4);
+		p.Do("load 0_Level4; wait 13; key S; wait 10; key P; wait 7");
+		Shows("M04_02");
+		Assert.Equal(0, Interface.instance.Levels.MissionData[3].Stars);
 	}
 
 	[Fact]

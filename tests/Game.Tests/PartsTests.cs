@@ -1,5 +1,5 @@
 // The parts of the first commit no player action reaches (JOBS.md, last section), each driven through its own code
-// in a live scene: TubWater, WinTextSlide, CubeRotator, NightVision, SetWireFrameUVS and WireFrame.
+// in a live scene: TubWater, WinTextSlide, CubeRotator, NightVision, SetWireFrameUVS, WireFrame and CameraFacingBillboard.
 using UnityEngine;
 using Xunit;
 
@@ -131,5 +131,16 @@ public class PartsTests
 		Assert.Equal(1f, w.lineColor.a);
 		go.SendMessage("OnRenderObject");
 		Assert.True(go.renderer.material.color == Color.black);
+	}
+
+	[Fact]
+	public void CameraFacingBillboard_TurnsItsFaceToTheMainCamera()
+	{
+		Play p = new Play();
+		Camera.main.transform.rotation = Quaternion.Euler(20f, 30f, 0);
+		GameObject go = new GameObject("Billboard");
+		Add<CameraFacingBillboard>(go);
+		p.Do("wait 0.1");
+		Assert.True(Vector3.Dot(go.transform.forward, Camera.main.transform.forward) > 0.99f);
 	}
 }
