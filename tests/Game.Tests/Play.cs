@@ -26,7 +26,7 @@ public sealed class Play
 	{
 		Prefs = prefs ?? Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".txt");
 		// The game's statics outlive a session in one process; a launch starts them afresh.
-		Interface.Stars = Interface.MissionNumber = Interface.AircraftNumberIndex = TargetUpdater.FrameNumber = CubeTarget.CubesDestroyed = 0;
+		Interface.Stars = Interface.MissionNumber = Interface.AircraftNumberIndex = CubeTarget.CubesDestroyed = 0;
 		Interface.CampaignMode = AchievementPopup.Latch = false;
 		Runner = new Runner(new RunnerOptions { Prefs = Prefs, Debug = debug, Width = width, Height = height, Output = log });
 	}
